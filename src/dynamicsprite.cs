@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Callback that receives the CEvent describing what happened.
+/// </summary>
+public delegate void DataEventHandlerFunction( CEvent e );
