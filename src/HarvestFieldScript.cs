@@ -42,7 +42,7 @@ public class HarvestFieldScript : BaseTileScript
 			Debug.Log("World is in Drag/Pan State");
 			return;
 		}
-		if(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateType == GameWorldItemState.MS_NOT_AVAILABLE)
+		if(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateType == GameWorldItemState.MS_LOCKED)
 		{
 			DescriptionLabel.GetComponent<UILabel>().text = GameAppManagerInstance.GameInventoryManager.HarvestFieldInventoryItemList[this.HarvestFieldInventoryIndex].DescriptionText;
 			// The label is flipped with the field so its text reads the same way as the mirrored
@@ -90,7 +90,7 @@ public class HarvestFieldScript : BaseTileScript
 		// state stay in step.
 		if(stateIdx < 3)
 		{
-			if(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateType == GameWorldItemState.MS_NOT_AVAILABLE)
+			if(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateType == GameWorldItemState.MS_LOCKED)
 			{
 				// Assigns both fields so the sprite lookup below uses the state-derived index.
 				this.TileStateIndex = stateIdx = 0;
