@@ -144,10 +144,14 @@ public static class Scenes
             foreach (string child in panels[s])
             {
                 GameObject item = Go(child, scenes[s], 0, 0, 0, child != "2_Item01b");
-                Sprite(item, "intro_" + (s + 1) + "_" + child, 400, 300).color = new Color(1, 1, 1, 0);
                 bool finisher = child == finishers[s];
                 string finished = "OnFinishedScene0" + (s + 1) + "Animation";
-                Tween<TweenColor>(item, 1.5f, intro, s >= 3 && finisher ? finished : null).from = new Color(1, 1, 1, 0);
+                // Most items fade in forward and out in reverse; these only ever fade out, forward.
+                bool fadesOut = s == 1 || child == "5_Item04" || s == 4 && child != "1_Background" && child != "2_Item01a" && child != "3_Item02";
+                TweenColor color = Tween<TweenColor>(item, 1.5f, intro, s >= 3 && finisher ? finished : null);
+                color.from = fadesOut ? Color.white : new Color(1, 1, 1, 0);
+                color.to = fadesOut ? new Color(1, 1, 1, 0) : Color.white;
+                Sprite(item, "intro_" + (s + 1) + "_" + child, 400, 300).color = color.from;
                 if (s == 0 && (child.StartsWith("3_") || child.StartsWith("4_")))
                 {
                     Tween<TweenPosition>(item, 1.5f).to = new Vector3(child.StartsWith("3_") ? -200 : 200, 0, 0);
@@ -191,6 +195,7 @@ public static class Scenes
         app.GameInventoryManager = inventory;
         GameObject soundRoot = Go("GameSoundManager", managerRoot);
         GameSoundManagerScript sound = soundRoot.AddComponent<GameSoundManagerScript>();
+        app.GameSoundManager = sound;
         sound.GanjaLoopSound = Sound(soundRoot, "LoopSound");
         sound.LevelUpSound = Sound(soundRoot, "LevelUpSound");
         sound.UnLockUpgradeSound = Sound(soundRoot, "UnLockUpgradeSound");

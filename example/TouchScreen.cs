@@ -63,10 +63,11 @@ public class TouchScreen
         throw new ArgumentException("no active object " + name);
     }
 
-    static IEnumerable<GameObject> Active()
+    static List<GameObject> Active(GameObject under = null)
     {
         List<GameObject> found = new List<GameObject>();
-        foreach (GameObject root in Engine.Objects) if (root.transform.parent == null) Walk(root.transform, found);
+        if (under != null) Walk(under.transform, found);
+        else foreach (GameObject root in Engine.Objects) if (root.transform.parent == null) Walk(root.transform, found);
         return found;
     }
 
@@ -75,6 +76,11 @@ public class TouchScreen
         if (!t.gameObject.activeInHierarchy) return;
         found.Add(t.gameObject);
         for (int i = 0; i < t.childCount; i++) Walk(t.GetChild(i), found);
+    }
+
+    static int Depth(GameObject go)
+    {
+        return go.transform.parent == null ? 0 : 1 + Depth(go.transform.parent.gameObject);
     }
 
     static string Path(GameObject go)
@@ -172,10 +178,10 @@ public class TouchScreen
     public static string Look(GameObject under)
     {
         StringBuilder text = new StringBuilder();
-        foreach (GameObject go in Active())
+        int top = under == null ? 0 : Depth(under);
+        foreach (GameObject go in Active(under))
         {
-            if (under != null && go != under && !Path(go).StartsWith(Path(under) + "/")) continue;
-            text.Append(' ', 2 * (Path(go).Split('/').Length - 1)).Append(go.name);
+            text.Append(' ', 2 * (Depth(go) - top)).Append(go.name);
             UILabel label = go.GetComponent<UILabel>();
             if (label != null) text.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
             UISprite sprite = go.GetComponent<UISprite>();

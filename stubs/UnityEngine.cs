@@ -596,10 +596,11 @@ namespace UnityEngine
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             foreach (BoxCollider a in boxes)
             {
-                if (a.GetComponent<Rigidbody>() == null) continue;
+                Rigidbody body = Attached(a);
+                if (body == null) continue;
                 foreach (BoxCollider b in boxes)
                 {
-                    if (b.gameObject == a.gameObject || !Overlap(a, b)) continue;
+                    if (Attached(b) == body || !Overlap(a, b)) continue;
                     bool aFirst = a.GetHashCode() < b.GetHashCode();
                     now.Add(aFirst ? (a, b) : (b, a));
                 }
@@ -617,6 +618,17 @@ namespace UnityEngine
                 w = w * Math.Max(0f, 1f - FixedStep * body.angularDrag);
                 body.angularVelocity = w.magnitude < 0.05f ? Vector3.zero : w;
             }
+        }
+
+        // A collider belongs to the rigidbody on its object or the nearest one above it.
+        static Rigidbody Attached(Collider c)
+        {
+            for (Transform t = c.transform; t != null; t = t.parent)
+            {
+                Rigidbody body = t.gameObject.rigidbody;
+                if (body != null) return body;
+            }
+            return null;
         }
 
         static void Touch((Collider, Collider) pair, string message)
