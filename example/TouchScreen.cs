@@ -50,15 +50,27 @@ public class TouchScreen
 
     static float Number(string word) { return float.Parse(word, CultureInfo.InvariantCulture); }
 
-    /// <summary>An active object by name or path; NAME#2 is the second match.</summary>
+    /// <summary>An active object by name or path; NAME#2 is the second match, NAME#2/CHILD a child of it.</summary>
     public static GameObject Find(string name)
     {
         int wanted = 1, hash = name.LastIndexOf('#');
-        if (hash > 0) { wanted = int.Parse(name.Substring(hash + 1)); name = name.Substring(0, hash); }
+        string below = null;
+        if (hash > 0)
+        {
+            int slash = name.IndexOf('/', hash);
+            if (slash > 0) { below = name.Substring(slash + 1); name = name.Substring(0, slash); }
+            wanted = int.Parse(name.Substring(hash + 1));
+            name = name.Substring(0, hash);
+        }
         foreach (GameObject go in Active())
         {
             string path = Path(go);
-            if ((go.name == name || path == name || path.EndsWith("/" + name)) && --wanted == 0) return go;
+            if ((go.name == name || path == name || path.EndsWith("/" + name)) && --wanted == 0)
+            {
+                Transform child = below == null ? go.transform : go.transform.Find(below);
+                if (child != null) return child.gameObject;
+                break;
+            }
         }
         throw new ArgumentException("no active object " + name);
     }
@@ -92,7 +104,7 @@ public class TouchScreen
     static void Hit(GameObject go)
     {
         BoxCollider box = go.GetComponent<BoxCollider>();
-        if (box == null || !box.enabled) throw new ArgumentException("nothing to touch at " + go.name);
+        if (box == null || !box.enabled || !go.activeInHierarchy) throw new ArgumentException("nothing to touch at " + go.name);
     }
 
     static Gesture Gesture(GameObject go, Vector2 position)

@@ -50,6 +50,7 @@ public class GameAppManagerScript : MonoBehaviour {
     [HideInInspector] public UISlider ExperienceSliderRef;
 
     List<HarvestFieldScript> HarvestFieldList = new List<HarvestFieldScript>();
+    int ShownLevel = -1;
 
     /// <summary>
     /// Runs before every other script of the scene. World items are loaded by GameWorldScript.
@@ -119,12 +120,10 @@ public class GameAppManagerScript : MonoBehaviour {
     public void UpdateGameStats() {
         PlayerStatisticsScript stats = GamePlayerManager.PlayerStats;
         GameLevelItemDataScript levelItem = GameWorldManager.GameLevelItemList.Find(item => item.Level == stats.Level);
-        bool levelChanged = false;
 
         if (levelItem != null && stats.Experience >= levelItem.Experience) {
             stats.Level++;
             stats.Experience -= levelItem.Experience;
-            levelChanged = true;
             GameSoundManager.LevelUpSound.PlayOneShot(GameSoundManager.LevelUpSound.clip);
             levelItem = GameWorldManager.GameLevelItemList.Find(item => item.Level == stats.Level);
         }
@@ -153,7 +152,8 @@ public class GameAppManagerScript : MonoBehaviour {
         }
 
         // The crop shop follows the rule of GameHUDScript.LoadInventory for the new level.
-        if (levelChanged) {
+        if (stats.Level != ShownLevel) {
+            ShownLevel = stats.Level;
             for (int i = 0; i < CropInventoryItemListRef.Count; i++) {
                 CropInventoryItemScript itemScriptRef = CropInventoryItemListRef[i].GetComponent<CropInventoryItemScript>();
                 bool disabled = itemScriptRef.CropInventoryItemData.UnLockLevel != stats.Level;

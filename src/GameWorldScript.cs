@@ -153,7 +153,7 @@ public class GameWorldScript : MonoBehaviour
 		Debug.Log("Pinch In");
 		
 		//Max and Min Pinch Zoom In Limits
-		if (CurrentZoomValue < MaxZoomValue)
+		if (CurrentZoomValue > MinZoomValue)
 		{
 			// Zoom change scales with pinch distance and frame time; the result is clamped to
 			// MinZoomValue..MaxZoomValue.
@@ -178,7 +178,7 @@ public class GameWorldScript : MonoBehaviour
 		Debug.Log("Pinch Out");
 		
 		//Max and Min Pinch Zoom In Limits
-		if (CurrentZoomValue > MinZoomValue)
+		if (CurrentZoomValue < MaxZoomValue)
 		{
 			CurrentZoomValue += gesture.deltaPinch * Time.deltaTime * 0.2f;
 			
