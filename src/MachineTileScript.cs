@@ -160,6 +160,7 @@ public class MachineTileScript : BaseTileScript {
 		TSprite.atlas = GameAppManagerInstance.GetAtlas(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateSprite.SpriteAtlasIndex);
 		TSprite.spriteName = GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateSprite.SpriteName;
 		TSprite.SetDimensions(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateSprite.SpriteWidth, GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateSprite.SpriteHeight);
+		TileStateIndex = GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.CurrentStateIndex;
 		this.transform.localPosition = new Vector3(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentPosition[0], GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentPosition[1], GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentPosition[2]);
 		// CurrentDirection goes into x scale, so a stored -1 restores a flipped machine.
 		this.transform.localScale = new Vector3(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentDirection, this.transform.localScale.y, this.transform.localScale.z);

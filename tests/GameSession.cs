@@ -49,7 +49,7 @@ public sealed class GameSession : IDisposable
     public static GameObject Find(string name) { return TouchScreen.Find(name); }
     public static bool IsShown(string name)
     {
-        try { return Find(name) != null; }
+        try { return Find(name).activeInHierarchy; }
         catch (ArgumentException) { return false; }
     }
     public static string Text(string name) { return Find(name).GetComponent<UILabel>().text; }

@@ -111,4 +111,350 @@ public class JobTests
         Assert.Equal(5, Stats.Coins);
         Assert.Equal("Not Enough Cash!", Text("HarvestTile#2/CropGrowthStatusLabel"));
     }
+
+    [Fact]
+    public void Harvest_ReadyGivesStock_GrowingShowsSpeedUp_EmptyOpensShop()
+    {
+        using GameSession game = new GameSession();
+        game.Do("tap CropShopButton", "wait 0.5", "drag CropItem HarvestTile", "wait 21", "tap HarvestTile");
+        Assert.Equal(12, Stock(0));
+        Assert.Equal(5f, Stats.Experience);
+        Assert.Equal("tile_akker_empty_1", Sprite("HarvestTile"));
+        Assert.Equal("2", Text("HarvestTile#1/CropIcon/Label"));
+
+        game.Do("tap CropShopButton", "wait 0.5", "drag CropItem HarvestTile", "tap HarvestTile", "wait 0.5");
+        Assert.True(IsShown("HarvestTile#1/CropGrowthStatusLabel"));
+        Assert.Equal(420f, Find("DiamondSpeedUpButton").transform.localPosition.x, 1);
+        game.Do("tap DiamondSpeedUpButton");
+        Assert.Equal(HarvestTileState.HTS_CROPREADY, Plots()[0].HarvestState);
+        Assert.Equal(4, Stats.Diamonds);
+        Assert.Equal("4", Text("DiamondsLabel"));
+
+        Stats.Diamonds = 0;
+        game.Do("tap CropShopButton", "wait 0.5", "drag CropItem HarvestTile#2", "tap HarvestTile#2", "tap DiamondSpeedUpButton");
+        Assert.Equal(" Not enough diamonds to speed up crop growth ", Text("MessageBoxPopup/ContentLabel"));
+        Assert.Equal(HarvestTileState.HTS_OCCUPIED, Plots()[1].HarvestState);
+
+        game.Do("tap ContinueButton", "tap HarvestTile#9", "wait 0.5");
+        Assert.True(App.IsCropInventoryTabOpen);
+    }
+
+    [Fact]
+    public void HarvestFields_LockedDescribes_UnlockedIsBought_PurchasedTurnsActive()
+    {
+        using GameSession game = new GameSession();
+        game.Do("tap HarvestField#1");
+        Assert.Equal("Big Field unlocks\nat level 2", Text("HarvestField#1/DescriptionLabel"));
+        game.Do("tap HarvestField#3");
+        Assert.Equal("Harvest Field", Text("PurchasePopup/TitleLabel"));
+        Assert.Equal("300", Text("PurchasePopup/CoinsLabel"));
+        game.Do("tap PurchaseButton");
+        Assert.Equal(700, Stats.Coins);
+        Assert.Equal(GameWorldItemState.MS_ACTIVE, State(9));
+        Assert.Equal(9, Find("HarvestField#3").transform.childCount - 2);
+        game.Do("tap HarvestField#5");
+        Assert.Equal(GameWorldItemState.MS_ACTIVE, State(11));
+        Assert.Equal(36, Plots().Length);
+    }
+
+    [Fact]
+    public void Machines_LockedDescribes_UnlockedIsRepaired_TooDearRefused_PurchasedTurnsActive()
+    {
+        using GameSession game = new GameSession();
+        game.Do("tap 0_kitchen_broken");
+        Assert.Equal("Kitchen\nRepair at level 3", Text("0_kitchen_broken/DescriptionLabel"));
+        game.Do("tap 2_juicer_broken");
+        Assert.Equal("Repair the Juicer", Text("PurchasePopup/DescLabel"));
+        Assert.Equal("500", Text("PurchasePopup/CoinsLabel"));
+        game.Do("tap PurchaseButton");
+        Assert.Equal(500, Stats.Coins);
+        Assert.Equal(GameWorldItemState.MS_PURCHASED, State(2));
+        Assert.Equal("juicer_repaired", Sprite("2_juicer_broken"));
+        game.Do("tap 3_sugarmill_broken", "tap PurchaseButton");
+        Assert.Equal(" Not enough coins to unlock machine ", Text("MessageBoxPopup/ContentLabel"));
+        Assert.Equal(500, Stats.Coins);
+        Assert.Equal(GameWorldItemState.MS_UNLOCKED, State(3));
+        game.Do("tap ContinueButton", "tap 2_juicer_broken");
+        Assert.Equal(GameWorldItemState.MS_ACTIVE, State(2));
+        Assert.Equal("juicer_active", Sprite("2_juicer_broken"));
+    }
+
+    [Fact]
+    public void MovingMachine_LongPressLifts_OverlapIsRed_GreenDropSettles_FlipMirrors()
+    {
+        using GameSession game = new GameSession();
+        game.Do("hold 5_mill_active 1.5");
+        Assert.Equal(Color.green, Find("5_mill_active").GetComponent<UISprite>().color);
+        Assert.True(IsShown("5_mill_active/FlipButton"));
+        game.Do("drag 5_mill_active 4_bakery_repaired");
+        Assert.Equal(Color.red, Find("5_mill_active").GetComponent<UISprite>().color);
+        Assert.True(App.IsMachineInDragMode);
+        game.Do("drag 5_mill_active 0 -250", "wait 1");
+        Assert.False(App.IsMachineInDragMode);
+        Assert.Equal(Color.white, Find("5_mill_active").GetComponent<UISprite>().color);
+        Assert.InRange(Find("5_mill_active").transform.localPosition.y, 330f, 370f);
+        Assert.False(IsShown("5_mill_active/FlipButton"));
+        game.Do("hold 5_mill_active 1.5", "tap FlipButton");
+        Assert.Equal(-1f, Find("5_mill_active").transform.localScale.x);
+        Assert.False(App.IsMachineInDragMode);
+    }
+
+    [Fact]
+    public void Production_PlaceTakesStock_ReadySlotGivesProduct_FastForwardCostsDiamond()
+    {
+        using GameSession game = new GameSession();
+        game.Do("tap 5_mill_active", "tap Product_1", "tap PlaceButton");
+        Assert.Equal(8, Stock(0));
+        Assert.Equal("00:10", Text("Slot_1/TimeLabel"));
+        game.Do("wait 11");
+        Assert.Equal("Done!", Text("Slot_1/TimeLabel"));
+        game.Do("tap Slot_1");
+        Assert.Equal(2, Stock(5));
+        Assert.Equal("Empty!", Text("Slot_1/TimeLabel"));
+
+        game.Do("tap Product_1", "tap PlaceButton", "tap FastForwardButton");
+        Assert.Equal(4, Stats.Diamonds);
+        Assert.Equal("Done!", Text("Slot_1/TimeLabel"));
+
+        App.GamePlayerManager.PlayerInventoryList[0].ItemAmount = 1;
+        game.Do("tap Product_1", "tap PlaceButton");
+        Assert.Equal(" Not enough items to produce the machine product ", Text("MessageBoxPopup/ContentLabel"));
+        Assert.Equal(1, Stock(0));
+
+        Stats.Diamonds = 0;
+        App.GamePlayerManager.PlayerInventoryList[0].ItemAmount = 10;
+        game.Do("tap ContinueButton", "tap Product_1", "tap PlaceButton", "tap FastForwardButton");
+        Assert.True(IsShown("InAppPopup"));
+        Assert.Equal(0, Stats.Diamonds);
+    }
+
+    [Fact]
+    public void Upgrade_ShowsHaveNeed_DiamondsStandIn_RaisesLevelSlotsAndSprite()
+    {
+        using GameSession game = new GameSession();
+        game.Do("tap 5_mill_active", "tap UpgradeButton");
+        Assert.Equal("2/1", Text("UpgradeItem_1/CostLabel"));
+        Assert.Equal("0/1", Text("UpgradeItem_4/CostLabel"));
+        game.Do("tap ConsumeDiamondButton#4");
+        Assert.Equal(3, Stats.Diamonds);
+        Assert.False(IsShown("UpgradeItem_4/ConsumeDiamondButton"));
+        game.Do("tap MachineUpgradePopup/UpgradeButton");
+        Assert.False(IsShown("MachineUpgradePopup"));
+        Assert.Equal(1, App.GameWorldManager.GameWorldItemList[5].CurrentPopupUpgradeLevel);
+        Assert.Equal("mill_upgrade_1", Sprite("5_mill_active"));
+        Assert.True(IsShown("Slot_3"));
+        Assert.False(IsShown("Slot_4"));
+    }
+
+    [Fact]
+    public void Customer_WalksIn_SellsForCoins_ShortOffersDiamonds_NoSendsAway_NextComes()
+    {
+        using GameSession game = new GameSession();
+        CustomerTileScript customer = Find("Customer").GetComponent<CustomerTileScript>();
+        game.Do("wait 4.5");
+        Assert.Equal(900f, customer.transform.localPosition.x, 1);
+        customer.CurrentCustomerOfferIndex = 0;
+        game.Do("tap Customer");
+        Assert.Equal("I want to buy Wheat", Text("CustomerMessage"));
+        Assert.Equal("You have : 10", Text("PlayerStats"));
+        game.Do("tap YesSureButton");
+        Assert.Equal(1030, Stats.Coins);
+        Assert.Equal(5f, Stats.Experience);
+        Assert.Equal(7, Stock(0));
+        Assert.False(IsShown("CustomerPopup"));
+        game.Do("wait 7.5");
+        Assert.Equal(1600f, customer.transform.localPosition.x, 1);
+        game.Do("wait 1");
+        Assert.True(customer.transform.localPosition.x < 1600f);
+
+        game.Do("wait 4");
+        customer.CurrentCustomerOfferIndex = 2;
+        game.Do("tap Customer", "tap YesSureButton");
+        Assert.Equal("Complete for  : 4", Text("CompleteByDiamondsLabel"));
+        game.Do("tap PleaseWaitButton");
+        Assert.False(IsShown("CustomerPopup"));
+        game.Do("tap Customer", "tap NoSorryButton", "wait 1");
+        Assert.False(IsShown("CustomerPopup"));
+        Assert.Equal(-1f, customer.transform.localScale.x);
+        Assert.Equal(1030, Stats.Coins);
+    }
+
+    [Fact]
+    public void Plane_LockedDescribes_BoughtFor500_NotesDiscardAndDispatchFliesOutAndBack()
+    {
+        using GameSession game = new GameSession();
+        game.Do("tap Plane", "tap PurchaseButton");
+        Assert.Equal(500, Stats.Coins);
+        Assert.Equal(GameWorldItemState.MS_ACTIVE, State(15));
+        Assert.Equal("vehicles_plane_2", Sprite("Plane"));
+        game.Do("tap Plane", "tap Note_2");
+        Assert.Equal("5", Text("Order_1/AmountLabel"));
+        Assert.Equal("Wheat", Text("Order_1/SpeechCloud/Label"));
+        Assert.True(Find("Note_2").GetComponent<PlaneNoteButtonItemScript>().IsCurrentlySelected);
+        game.Do("tap DiscardButton", "wait 2.5");
+        Assert.Equal("Timer", Sprite("Note_2"));
+        Assert.False(IsShown("Note_2/CoinIcon"));
+        Vector3 parked = Find("Plane").transform.localPosition;
+        game.Do("tap DispatchButton", "wait 3");
+        Assert.False(IsShown("PlanePopup"));
+        Assert.StartsWith("vehicles_plane_fly", Sprite("Plane"));
+        Assert.NotEqual(parked, Find("Plane").transform.localPosition);
+        game.Do("wait 13");
+        Assert.Equal("vehicles_plane_2", Sprite("Plane"));
+        Assert.Equal(parked, Find("Plane").transform.localPosition);
+
+        App.GameWorldManager.GameWorldItemList[15].CurrentState.StateType = GameWorldItemState.MS_LOCKED;
+        game.Do("tap Plane");
+        Assert.Equal("Plane \nRepair at Level 5", Text("Plane/DescriptionLabel"));
+    }
+
+    [Fact]
+    public void Storage_ShowsEntries0To24InFourGrids_PressShowsName()
+    {
+        using GameSession game = new GameSession();
+        game.Do("tap StorageTile", "wait 0.1");
+        Assert.Equal(new[] { 9, 4, 8, 4 }, new[] { Find("Grid_1").transform.childCount, Find("Grid_2").transform.childCount, Find("Grid_3").transform.childCount, Find("Grid_4").transform.childCount });
+        Assert.Equal("10", Text("StorageItem#1/AmountLabel"));
+        Assert.Equal("icon_upgradeitem_screw", Sprite("StorageItem#25/ItemIcon"));
+        game.Screen.Press(Find("StorageItem#4"));
+        Assert.Equal("Mushroom", Text("StorageItem#4/SpeechCloud/NameLabel"));
+        game.Screen.Release(Find("StorageItem#4"), false);
+        Assert.False(IsShown("StorageItem#4/SpeechCloud"));
+    }
+
+    [Fact]
+    public void PrizeWheel_DragSpinsAndStopRewards_SpinAgainCostsDiamonds()
+    {
+        using GameSession game = new GameSession();
+        game.Do("tap WheelTile", "drag Wheel 10 100", "wait 12");
+        Assert.Equal(0f, Find("Wheel").rigidbody.angularVelocity.z);
+        Assert.Equal("WheelBlack", Sprite("Wheel"));
+        Assert.Equal("2", Text("DiamondsRequiredLabel"));
+        string reward = Sprite("WheelOfFortunePopup/ItemIcon");
+        Assert.Equal(10, App.GamePlayerManager.PlayerInventoryList.Find(i => i.ItemIcon.SpriteName == reward).ItemAmount);
+        game.Do("tap SpinAgainButton");
+        Assert.Equal(3, Stats.Diamonds);
+        Assert.Equal("Wheel", Sprite("Wheel"));
+        Stats.Diamonds = 1;
+        game.Do("drag Wheel 10 100", "wait 12", "tap SpinAgainButton");
+        Assert.True(IsShown("InAppPopup"));
+        Assert.Equal(1, Stats.Diamonds);
+    }
+
+    [Fact]
+    public void Settings_AudioVolume_DebugNameShowsTestButtons()
+    {
+        using GameSession game = new GameSession();
+        game.Do("tap SettingsButton", "tap AudioButton");
+        Assert.Equal("Audio : Off", Text("AudioButton/Label"));
+        Assert.True(AudioListener.pause);
+        game.Do("tap AudioButton");
+        Assert.Equal("Audio : On", Text("AudioButton/Label"));
+        Assert.False(AudioListener.pause);
+        for (int i = 0; i < 12; i++) game.Do("tap VolumeUpButton");
+        Assert.Equal(1f, AudioListener.volume);
+        for (int i = 0; i < 25; i++) game.Do("tap VolumeDownButton");
+        Assert.Equal(0f, AudioListener.volume);
+
+        game.Do("type FarmNameInput Farmer", "tap ApplyButton");
+        Assert.False(IsShown("DebugToolButton"));
+        game.Do("type FarmNameInput Debug", "tap ApplyButton", "tap DebugToolButton", "tap AddCoinsButton", "tap AddDiamondsButton", "tap LevelUpButton");
+        Assert.Equal("101000", Text("CoinsLabel"));
+        Assert.Equal("1005", Text("DiamondsLabel"));
+        Assert.Equal("2", Text("LevelLabel"));
+        for (int i = 0; i < 12; i++) game.Do("tap LevelUpButton");
+        Assert.Equal(App.GameWorldManager.GameLevelItemList.Count, Stats.Level);
+    }
+
+    [Fact]
+    public void InApp_EachPackAsksTheStore_UnpaidShowsFail()
+    {
+        using GameSession game = new GameSession();
+        TextWriter console = Console.Out;
+        StringWriter shown = new StringWriter();
+        Console.SetOut(shown);
+        try
+        {
+            game.Do("tap InAppButton", "tap Pack50Button", "tap Pack3750Button");
+            InAppPurchaseManager.instance.AnswerPaidForTest();
+            game.Do("tap Pack130Button");
+        }
+        finally { Console.SetOut(console); }
+        Assert.Equal("Fail: Payment for 50 was not made\nFail: Payment for 3750 was not made\nSuccess: product 130 is purchased\n", shown.ToString().Replace("\r", ""));
+        Assert.Equal(5, Stats.Diamonds);
+    }
+
+    [Fact]
+    public void MessageBoxAndExitButtons_CloseTheirPopup_MachineAndPlanePopupsOpenAgain()
+    {
+        using GameSession game = new GameSession();
+        game.Do("tap 3_sugarmill_broken", "tap PurchaseButton", "tap ContinueButton");
+        Assert.False(IsShown("MessageBoxPopup"));
+        game.Do("tap 3_sugarmill_broken", "tap PurchaseButton", "tap MessageBoxPopup/ExitButton");
+        Assert.False(IsShown("MessageBoxPopup"));
+        game.Do("tap 5_mill_active", "tap ExitButton", "tap 5_mill_active");
+        Assert.True(IsShown("MachinePopup"));
+        game.Do("tap ExitButton", "tap Plane", "tap PurchaseButton", "tap Plane", "tap ExitButton", "tap Plane");
+        Assert.True(IsShown("PlanePopup"));
+    }
+
+    [Fact]
+    public void Leaderboard_TileOpensPopupThatCloses()
+    {
+        using GameSession game = new GameSession();
+        game.Do("tap LeaderboardTile");
+        Assert.True(IsShown("LeaderBoardPopup"));
+        game.Do("tap ExitButton");
+        Assert.False(IsShown("LeaderBoardPopup"));
+    }
+
+    [Fact]
+    public void Level_ExperienceAtTableValueRaisesLevel_PlaysSound_UnlocksMachinesAndFields()
+    {
+        using GameSession game = new GameSession();
+        Stats.Experience = 46;
+        game.Do("tap CropShopButton", "wait 0.5", "drag CropItem HarvestTile", "tap HarvestTile", "tap DiamondSpeedUpButton", "tap HarvestTile");
+        Assert.Equal(2, Stats.Level);
+        Assert.Equal(1f, Stats.Experience);
+        Assert.Equal("2", Text("LevelLabel"));
+        Assert.Equal(1, App.GameSoundManager.LevelUpSound.timesPlayed);
+        Assert.Equal(GameWorldItemState.MS_UNLOCKED, State(1));
+        Assert.True(IsShown("1_dairy_broken/ExclamationMark"));
+        Assert.Equal(GameWorldItemState.MS_LOCKED, State(0));
+        Assert.Equal(GameWorldItemState.MS_UNLOCKED, State(7));
+        Assert.Equal("field_unlocked", Sprite("HarvestField#1"));
+        Assert.Equal("30", Text("CropItem#3/2_ItemCost"));
+        Assert.Equal("Level : 1", Text("CropItem#1/2_ItemCost"));
+    }
+
+    [Fact]
+    public void Saving_StatsAndInventoryGoToTheDeviceCopyAndAreReadBackAtStart()
+    {
+        string save = Directory.CreateTempSubdirectory("farm-save").FullName;
+        try
+        {
+            using (GameSession game = new GameSession(Scenes.Game, save))
+                game.Do("tap CropShopButton", "wait 0.5", "drag CropItem HarvestTile", "tap HarvestTile", "tap DiamondSpeedUpButton", "tap HarvestTile");
+            Assert.True(File.Exists(Path.Combine(save, "PlayerStatsData.json")));
+            using (GameSession game = new GameSession(Scenes.Game, save))
+            {
+                Assert.Equal("4", Text("DiamondsLabel"));
+                Assert.Equal("5", Text("ExperienceLabel"));
+                Assert.Equal(12, Stock(0));
+                Assert.True(Stats.Coins < 1000);
+            }
+        }
+        finally { Directory.Delete(save, true); }
+    }
+
+    [Fact]
+    public void Ambient_TreesAndPlayerCycleTheirSprites()
+    {
+        using GameSession game = new GameSession();
+        Assert.Equal("tree_1", Sprite("Tree_1"));
+        Assert.Equal("player_1", Sprite("Player"));
+        game.Do("wait 7");
+        Assert.Equal("tree_2", Sprite("Tree_1"));
+        Assert.Equal("player_2", Sprite("Player"));
+    }
 }
