@@ -121,7 +121,8 @@ public class GameAppManagerScript : MonoBehaviour {
         PlayerStatisticsScript stats = GamePlayerManager.PlayerStats;
         GameLevelItemDataScript levelItem = GameWorldManager.GameLevelItemList.Find(item => item.Level == stats.Level);
 
-        if (levelItem != null && stats.Experience >= levelItem.Experience) {
+        // The level table caps the level, as the settings' level-up button does.
+        if (levelItem != null && stats.Experience >= levelItem.Experience && stats.Level < GameWorldManager.GameLevelItemList.Count) {
             stats.Level++;
             stats.Experience -= levelItem.Experience;
             GameSoundManager.LevelUpSound.PlayOneShot(GameSoundManager.LevelUpSound.clip);
