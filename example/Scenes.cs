@@ -317,28 +317,9 @@ public static class Scenes
         Button(hudRoot, "SettingsButton", hudRoot, "OnSettingsButtonClicked", 450, 330, "Settings");
         Button(hudRoot, "InAppButton", hudRoot, "OnInAppClicked", 0, 330, "+");
 
-        GameObject cropShop = Go("CropShop", hudRoot, 0, -600, 0, false);
-        hud.CropInventoryTweenPosition = Tween<TweenPosition>(cropShop, 0.3f);
-        hud.CropInventoryTweenPosition.from = new Vector3(0, -600, 0);
-        hud.CropInventoryTweenPosition.to = new Vector3(0, -250, 0);
-        hud.CropScrollView = Go("CropScrollView", cropShop, -400);
-        hud.CropScrollView.AddComponent<UIScrollView>();
-        hud.CropInventoryGrid = Go("CropGrid", hud.CropScrollView).AddComponent<UIGrid>();
-        hud.CropInventoryGrid.cellWidth = 160;
-        Button(cropShop, "CropLeftButton", hudRoot, "OnCropInventoryLeftSlideButton", -480, 0, "<");
-        Button(cropShop, "CropRightButton", hudRoot, "OnCropInventoryRightSlideButton", 480, 0, ">");
+        hud.CropInventoryTweenPosition = ShopTab(hudRoot, "Crop", 160, out hud.CropScrollView, out hud.CropInventoryGrid);
         hud.CropShopInventoryItemPrefab = CropItemPrefab();
-
-        GameObject machineShop = Go("MachineShop", hudRoot, 0, -600, 0, false);
-        hud.MachineInventoryTweenPosition = Tween<TweenPosition>(machineShop, 0.3f);
-        hud.MachineInventoryTweenPosition.from = new Vector3(0, -600, 0);
-        hud.MachineInventoryTweenPosition.to = new Vector3(0, -250, 0);
-        hud.MachineScrollView = Go("MachineScrollView", machineShop, -400);
-        hud.MachineScrollView.AddComponent<UIScrollView>();
-        hud.MachineInventoryGrid = Go("MachineGrid", hud.MachineScrollView).AddComponent<UIGrid>();
-        hud.MachineInventoryGrid.cellWidth = 100;
-        Button(machineShop, "MachineLeftButton", hudRoot, "OnMachineInventoryLeftSlideButton", -480, 0, "<");
-        Button(machineShop, "MachineRightButton", hudRoot, "OnMachineInventoryRightSlideButton", 480, 0, ">");
+        hud.MachineInventoryTweenPosition = ShopTab(hudRoot, "Machine", 100, out hud.MachineScrollView, out hud.MachineInventoryGrid);
         GameObject machineItem = Prefab("MachineItem");
         Sprite(machineItem, "shop_item", 90, 120);
         Box(machineItem, 90, 120);
@@ -357,6 +338,22 @@ public static class Scenes
         speedUpTween.from = new Vector3(600, -100, 0);
         speedUpTween.to = new Vector3(420, -100, 0);
         app.DiamondSpeedUpButton = speedUp;
+    }
+
+    // A shop tab that slides up from below, with its scroll view, grid and slide buttons.
+    static TweenPosition ShopTab(GameObject hudRoot, string kind, float cellWidth, out GameObject scrollView, out UIGrid grid)
+    {
+        GameObject shop = Go(kind + "Shop", hudRoot, 0, -600, 0, false);
+        TweenPosition slide = Tween<TweenPosition>(shop, 0.3f);
+        slide.from = new Vector3(0, -600, 0);
+        slide.to = new Vector3(0, -250, 0);
+        scrollView = Go(kind + "ScrollView", shop, -400);
+        scrollView.AddComponent<UIScrollView>();
+        grid = Go(kind + "Grid", scrollView).AddComponent<UIGrid>();
+        grid.cellWidth = cellWidth;
+        Button(shop, kind + "LeftButton", hudRoot, "On" + kind + "InventoryLeftSlideButton", -480, 0, "<");
+        Button(shop, kind + "RightButton", hudRoot, "On" + kind + "InventoryRightSlideButton", 480, 0, ">");
+        return slide;
     }
 
     static void StaticTile(GameObject parent, string name, string sprite, float x, float y, GameObject popupBase, GameObject popup)
