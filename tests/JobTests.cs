@@ -317,6 +317,7 @@ public class JobTests
         Assert.Equal("10", Text("StorageItem#1/AmountLabel"));
         Assert.Equal("icon_upgradeitem_screw", Sprite("StorageItem#25/ItemIcon"));
         game.Screen.Press(Find("StorageItem#4"));
+        Assert.True(IsShown("StorageItem#4/SpeechCloud"));
         Assert.Equal("Mushroom", Text("StorageItem#4/SpeechCloud/NameLabel"));
         game.Screen.Release(Find("StorageItem#4"), false);
         Assert.False(IsShown("StorageItem#4/SpeechCloud"));
