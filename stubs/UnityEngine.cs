@@ -585,15 +585,17 @@ namespace UnityEngine
         static void Physics()
         {
             List<BoxCollider> boxes = new List<BoxCollider>();
-            foreach (Behaviour b in behaviours) if (b is BoxCollider box && Live(box)) boxes.Add(box);
+            List<Rigidbody> owners = new List<Rigidbody>();
+            foreach (Behaviour b in behaviours) if (b is BoxCollider box && Live(box)) { boxes.Add(box); owners.Add(Attached(box)); }
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
-            foreach (BoxCollider a in boxes)
+            for (int i = 0; i < boxes.Count; i++)
             {
-                Rigidbody body = Attached(a);
-                if (body == null) continue;
-                foreach (BoxCollider b in boxes)
+                if (owners[i] == null) continue;
+                BoxCollider a = boxes[i];
+                for (int j = 0; j < boxes.Count; j++)
                 {
-                    if (Attached(b) == body || !Overlap(a, b)) continue;
+                    BoxCollider b = boxes[j];
+                    if (owners[j] == owners[i] || !Overlap(a, b)) continue;
                     bool aFirst = a.GetHashCode() < b.GetHashCode();
                     now.Add(aFirst ? (a, b) : (b, a));
                 }
