@@ -157,7 +157,7 @@ public class GameAppManagerScript : MonoBehaviour {
             ShownLevel = stats.Level;
             for (int i = 0; i < CropInventoryItemListRef.Count; i++) {
                 CropInventoryItemScript itemScriptRef = CropInventoryItemListRef[i].GetComponent<CropInventoryItemScript>();
-                bool disabled = itemScriptRef.CropInventoryItemData.UnLockLevel != stats.Level;
+                bool disabled = itemScriptRef.CropInventoryItemData.UnLockLevel > stats.Level;
                 Color itemColor = disabled ? Color.gray : Color.white;
                 itemScriptRef.Disabled = disabled;
                 itemScriptRef.GetComponent<UISprite>().color = itemColor;

@@ -95,9 +95,8 @@ public class GameHUDScript : MonoBehaviour
 			CropInventoryItemScript itemScriptRef = itemRef.GetComponent<CropInventoryItemScript>();
 			itemScriptRef.GetComponent<UIDragScrollView>().scrollView = CropScrollView.GetComponent<UIScrollView>();
 
-			// Only items whose unlock level equals the player's level stay enabled, so items below
-			// that level are greyed out too.
-			if (itemScriptRef.CropInventoryItemData.UnLockLevel != GameAppManagerInstance.GamePlayerManager.PlayerStats.Level)
+			// Items whose unlock level is above the player's level are greyed out.
+			if (itemScriptRef.CropInventoryItemData.UnLockLevel > GameAppManagerInstance.GamePlayerManager.PlayerStats.Level)
 			{
 				itemScriptRef.Disabled = true;
 				// Greys the item, shows its unlock level in place of the cost, and turns off its

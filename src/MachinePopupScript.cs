@@ -84,11 +84,6 @@ public class MachinePopupScript : BasePopupScript
 			}
 			Debug.Log ( "Manufacture Slot List Size: "+MachineTileScriptInstanceLocal.MachineManufactureSlotInfoList.Count.ToString());
 		}
-		// Level 2 is treated as the highest level, so the upgrade button is hidden from then on.
-		if(GameAppManagerInstance.GameWorldManager.GameWorldItemList[MachineTileScriptInstanceLocal.GameWorldItemIndex].CurrentPopupUpgradeLevel>=2)
-		{
-			UpgradeButton.SetActive(false);
-		}
 		int ProductCount = GameAppManagerInstance.GameInventoryManager.MachineInventoryItemList[MachineTileScriptInstanceLocal.MachineInventoryItemIndex].ProductItemList.Count;
 		int RequiredItemsCount = GameAppManagerInstance.GameInventoryManager.MachineInventoryItemList[MachineTileScriptInstanceLocal.MachineInventoryItemIndex].ProductRequiredItemList.Count;
 		// Assumes MachineProductsList holds at least as many entries as the machine has products;
@@ -195,12 +190,6 @@ public class MachinePopupScript : BasePopupScript
 					return;
 				}
 			}
-			// Items are spent before a free slot is found; if every slot is occupied, the loop
-			// below places nothing and the items stay spent.
-			for (int i=0;i<RequiredItemsCount.Count;i++)
-			{
-				GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[GameAppManagerInstance.GameInventoryManager.MachineInventoryItemList[MachineTileScriptInstanceLocal.MachineInventoryItemIndex].ProductRequiredItemList[i].StorageBarnIndex].ItemAmount-=RequiredItemsCount[i];
-			}
 		// Only slots unlocked at the current upgrade level are searched.
 		int Slots=GameAppManagerInstance.GameInventoryManager.MachineInventoryItemList[MachineTileScriptInstanceLocal.MachineInventoryItemIndex].UpgradeLevelList[GameAppManagerInstance.GameWorldManager.GameWorldItemList[MachineTileScriptInstanceLocal.GameWorldItemIndex].CurrentPopupUpgradeLevel].SlotCount;
 		for(int index=0;index<Slots;index++)
@@ -210,6 +199,11 @@ public class MachinePopupScript : BasePopupScript
 			// selected product.
 			if(!MachineTileScriptInstanceLocal.MachineManufactureSlotInfoList[index].IsSlotOccupied&&CurrentProduct==buttonObject.transform.parent.gameObject.GetComponent<MachineProductItemScript>())
 			{
+				// Items are spent only when a free slot is taken.
+				for (int i=0;i<RequiredItemsCount.Count;i++)
+				{
+					GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[GameAppManagerInstance.GameInventoryManager.MachineInventoryItemList[MachineTileScriptInstanceLocal.MachineInventoryItemIndex].ProductRequiredItemList[i].StorageBarnIndex].ItemAmount-=RequiredItemsCount[i];
+				}
 				// Every product gets the same production value of 10.
 				MachineTileScriptInstanceLocal.MachineManufactureSlotInfoList[index].StartManufacture(10);
 				MachineTileScriptInstanceLocal.IsMachineInProductionPhase=true;
@@ -317,6 +311,11 @@ public class MachinePopupScript : BasePopupScript
 		{
 			UpgradeStarList[UpgradeStarIndex].GetComponent<UISprite>().alpha=1.0f;
 			
+		}
+		// Level 2 is treated as the highest level, so the upgrade button is hidden from then on.
+		if(GameAppManagerInstance.GameWorldManager.GameWorldItemList[MachineTileScriptInstanceLocal.GameWorldItemIndex].CurrentPopupUpgradeLevel>=2)
+		{
+			UpgradeButton.SetActive(false);
 		}
 		for(int index=0; index<ItemStorageSlotCount;index++)
 		{

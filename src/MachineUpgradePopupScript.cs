@@ -24,15 +24,14 @@ public class MachineUpgradePopupScript : BasePopupScript
 			 MachineUpgradeItemList[index].DiamondsRequired = GameAppManagerInstance.GameInventoryManager.MachineInventoryItemList[MachineTileScriptInstanceLocal.MachineInventoryItemIndex].UpgradeLevelList[CurrentUpgradeLevel].UpgradeDiamondCost;
 			 MachineUpgradeItemList[index].UpgradeItemAmountRequired = GameAppManagerInstance.GameInventoryManager.MachineInventoryItemList[MachineTileScriptInstanceLocal.MachineInventoryItemIndex].UpgradeLevelList[CurrentUpgradeLevel].UpgradeItemAmount;
 			MachineUpgradeItemList[index].AssignValues();
-			// The check comes before the increment, so the button turns on only if the first three
-			// rows are all available; the fourth row is never counted.
-			if(UpgradeCount ==3)
-			{
-				UpgradeButton.SetActive(true);
-			}
 			if(MachineUpgradeItemList[index].IsAvailable)
 			{
 				UpgradeCount++;
+			}
+			// The button turns on only when all four rows are available.
+			if(UpgradeCount ==4)
+			{
+				UpgradeButton.SetActive(true);
 			}
 		}
 	}
@@ -45,10 +44,10 @@ public class MachineUpgradePopupScript : BasePopupScript
 		{
 			for(int index=0;index<MachineUpgradeItemList.Count;index++)
 			{
-				if(MachineUpgradeItemList[index].IsConsumed==false)
+				if(MachineUpgradeItemList[index].IsAvailable==false)
 					break;
-				// Reached only when rows 0 to 3 are all consumed, since the loop breaks at the
-				// first unconsumed one.
+				// Reached only when rows 0 to 3 are all available, from stock or bought, since the
+				// loop breaks at the first unavailable one.
 				if(index ==3)
 				{
 					UpgradeButton.SetActive(true);

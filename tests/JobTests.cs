@@ -226,6 +226,9 @@ public class JobTests
         game.Do("tap ContinueButton", "tap Product_1", "tap PlaceButton", "tap FastForwardButton");
         Assert.True(IsShown("InAppPopup"));
         Assert.Equal(0, Stats.Diamonds);
+        Assert.Equal(8, Stock(0));
+        game.Do("tap InAppPopup/ExitButton", "tap Product_1", "tap PlaceButton");
+        Assert.Equal(8, Stock(0));
     }
 
     [Fact]
@@ -235,15 +238,22 @@ public class JobTests
         game.Do("tap 5_mill_active", "tap UpgradeButton");
         Assert.Equal("2/1", Text("UpgradeItem_1/CostLabel"));
         Assert.Equal("0/1", Text("UpgradeItem_4/CostLabel"));
+        Assert.False(IsShown("MachineUpgradePopup/UpgradeButton"));
         game.Do("tap ConsumeDiamondButton#4");
         Assert.Equal(3, Stats.Diamonds);
         Assert.False(IsShown("UpgradeItem_4/ConsumeDiamondButton"));
+        Assert.True(IsShown("MachineUpgradePopup/UpgradeButton"));
         game.Do("tap MachineUpgradePopup/UpgradeButton");
         Assert.False(IsShown("MachineUpgradePopup"));
         Assert.Equal(1, App.GameWorldManager.GameWorldItemList[5].CurrentPopupUpgradeLevel);
         Assert.Equal("mill_upgrade_1", Sprite("5_mill_active"));
         Assert.True(IsShown("Slot_3"));
         Assert.False(IsShown("Slot_4"));
+
+        Stats.Diamonds = 100;
+        game.Do("tap UpgradeButton", "tap UpgradeItem_2/ConsumeDiamondButton", "tap UpgradeItem_3/ConsumeDiamondButton", "tap UpgradeItem_4/ConsumeDiamondButton", "tap MachineUpgradePopup/UpgradeButton", "wait 1");
+        Assert.Equal(2, App.GameWorldManager.GameWorldItemList[5].CurrentPopupUpgradeLevel);
+        Assert.False(IsShown("MachinePopup/UpgradeButton"));
     }
 
     [Fact]
@@ -425,7 +435,11 @@ public class JobTests
         Assert.Equal(GameWorldItemState.MS_UNLOCKED, State(7));
         Assert.Equal("field_unlocked", Sprite("HarvestField#1"));
         Assert.Equal("30", Text("CropItem#3/2_ItemCost"));
-        Assert.Equal("Level : 1", Text("CropItem#1/2_ItemCost"));
+        Assert.False(Find("CropItem#3").GetComponent<CropInventoryItemScript>().Disabled);
+        Assert.Equal("Level : 3", Text("CropItem#4/2_ItemCost"));
+        Assert.Equal("10", Text("CropItem#1/2_ItemCost"));
+        game.Do("tap CropShopButton", "wait 0.5", "drag CropItem HarvestTile");
+        Assert.Equal(HarvestTileState.HTS_OCCUPIED, Plots()[0].HarvestState);
     }
 
     [Fact]
