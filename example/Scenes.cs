@@ -347,7 +347,7 @@ public static class Scenes
         TweenPosition slide = Tween<TweenPosition>(shop, 0.3f);
         slide.from = new Vector3(0, -600, 0);
         slide.to = new Vector3(0, -250, 0);
-        scrollView = Go(kind + "ScrollView", shop, -400);
+        scrollView = Go(kind + "ScrollView", shop);
         scrollView.AddComponent<UIScrollView>();
         grid = Go(kind + "Grid", scrollView).AddComponent<UIGrid>();
         grid.cellWidth = cellWidth;

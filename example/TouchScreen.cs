@@ -186,7 +186,7 @@ public class TouchScreen
         Engine.Frame();
     }
 
-    /// <summary>The active objects under one, with their texts and sprite names.</summary>
+    /// <summary>The active objects under one, with the texts, sprite names and colours that would be drawn.</summary>
     public static string Look(GameObject under)
     {
         StringBuilder text = new StringBuilder();
@@ -195,11 +195,11 @@ public class TouchScreen
         {
             text.Append(' ', 2 * (Depth(go) - top)).Append(go.name);
             UILabel label = go.GetComponent<UILabel>();
-            if (label != null) text.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
+            if (label != null && label.enabled) text.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
             UISprite sprite = go.GetComponent<UISprite>();
-            if (sprite != null && sprite.spriteName != string.Empty) text.Append(" [").Append(sprite.spriteName).Append(']');
+            if (sprite != null && sprite.enabled && sprite.spriteName != string.Empty) text.Append(" [").Append(sprite.spriteName).Append(']');
             UIWidget widget = go.GetComponent<UIWidget>();
-            if (widget != null && widget.color != Color.white) text.Append(" ").Append(widget.color);
+            if (widget != null && widget.enabled && widget.color != Color.white) text.Append(" ").Append(widget.color);
             UISlider slider = go.GetComponent<UISlider>();
             if (slider != null) text.Append(" value=").Append(slider.value.ToString("0.##", CultureInfo.InvariantCulture));
             text.AppendLine();

@@ -84,12 +84,19 @@ public class JobTests
         Assert.Equal("Level : 2", Text("CropItem#3/2_ItemCost"));
         Assert.True(Find("CropItem#3").GetComponent<CropInventoryItemScript>().Disabled);
         Assert.Equal(Color.gray, Find("CropItem#3").GetComponent<UISprite>().color);
-        game.Do("tap CropRightButton");
-        Assert.Equal(-1040f, Find("CropScrollView").transform.localPosition.x, 1);
         game.Do("tap CropLeftButton");
-        Assert.Equal(-400f, Find("CropScrollView").transform.localPosition.x, 1);
+        Assert.Equal(0f, Find("CropScrollView").transform.localPosition.x, 1);
+        game.Do("tap CropRightButton");
+        Assert.Equal(-640f, Find("CropScrollView").transform.localPosition.x, 1);
+        game.Do("tap CropLeftButton");
+        Assert.Equal(0f, Find("CropScrollView").transform.localPosition.x, 1);
         game.Do("tap CropShopButton", "wait 0.5");
         Assert.False(App.IsCropInventoryTabOpen);
+
+        game.Do("tap MachineShopButton", "wait 0.5", "tap MachineLeftButton");
+        Assert.Equal(0f, Find("MachineScrollView").transform.localPosition.x, 1);
+        game.Do("tap MachineRightButton");
+        Assert.Equal(-100f, Find("MachineScrollView").transform.localPosition.x, 1);
     }
 
     [Fact]
@@ -135,7 +142,7 @@ public class JobTests
         Assert.Equal(" Not enough diamonds to speed up crop growth ", Text("MessageBoxPopup/ContentLabel"));
         Assert.Equal(HarvestTileState.HTS_OCCUPIED, Plots()[1].HarvestState);
 
-        game.Do("tap ContinueButton", "tap HarvestTile#9", "wait 0.5");
+        game.Do("tap ContinueButton", "tap HarvestTile#18", "wait 0.5");
         Assert.True(App.IsCropInventoryTabOpen);
     }
 
