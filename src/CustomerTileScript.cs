@@ -175,8 +175,14 @@ public class CustomerTileScript : BaseTileScript
 	{
 		this.CurrentCustomerIndex = Random.Range(0,GameAppManagerInstance.GameInventoryManager.CustomerInventoryItemList.Count);
 		this.CurrentCustomerOfferIndex = Random.Range(0,GameAppManagerInstance.GameInventoryManager.CustomerOffersList.Count);
-		// First call builds the sprite states; later calls overwrite them in place and assume
-		// every customer has at least as many sprites as the list holds.
+		// First call builds the sprite states; later calls overwrite them in place. A customer with
+		// another sprite count gets the list built anew, with the walk starting at its first sprite.
+		if(this.TileStateList.Count != GameAppManagerInstance.GameInventoryManager.CustomerInventoryItemList[this.CurrentCustomerIndex].CustomerSpriteList.Count)
+		{
+			this.TileStateList.Clear();
+			this.StateIncrementDelay = 0.0f;
+			this.TileStateIndex = 0;
+		}
 		if(this.TileStateList.Count == 0)
 		{
 			for(int i = 0 ; i < GameAppManagerInstance.GameInventoryManager.CustomerInventoryItemList[this.CurrentCustomerIndex].CustomerSpriteList.Count ;i++)

@@ -91,9 +91,9 @@ public class FileHelperScript
 		if (jsonString == null)
 			jsonString = string.Empty;
 		
-		// The result is copied into a new list. If deserializing yields null, the List constructor
-		// throws ArgumentNullException.
-		List<T> jsonObjectList = new List<T>(JsonReader.Deserialize<T[]>(jsonString));
+		// The result is copied into a new list. An empty string deserializes to null, which gives
+		// an empty list.
+		List<T> jsonObjectList = new List<T>(JsonReader.Deserialize<T[]>(jsonString) ?? new T[0]);
 		return jsonObjectList;
 	}
 	

@@ -230,7 +230,7 @@ public class GameHUDScript : MonoBehaviour
 
 	public void OnCropInventoryRightSlideButton()
 	{
-		if (CropScrollView.transform.localPosition.x >= -(CropInventoryGrid.cellWidth * (CropInventoryItemList.Count + 4)))
+		if (CropScrollView.transform.localPosition.x >= -(CropInventoryGrid.cellWidth * (CropInventoryItemList.Count - 4)))
 		{
 			CropScrollView.GetComponent<UIScrollView>().MoveRelative(new Vector3(-640, 0, 0));
 		}

@@ -310,9 +310,9 @@ public class CustomerOffersDataScript
     public int PayInDiamonds;
     public int PlayerInventoryItemReferenceIndex;
     /// <summary>
-    /// This is the only constructor, so the class has no parameterless one, unlike the other
-    /// catalog types.
+    /// Deserialization needs a parameterless constructor, as on the other catalog types.
     /// </summary>
+    public CustomerOffersDataScript() { }
     public CustomerOffersDataScript(int level, string itemName, int itemAmount, int price, int experience, string itemIcon, int payInDiamonds, int playerInventoryItemReferenceIndex)
     {
         Level = level;
@@ -559,8 +559,8 @@ public class GameInventoryManagerScript : MonoBehaviour
     {
         String filePath = Application.persistentDataPath + "/" + CropInventoryDataFileName + ".json";
         Debug.Log(filePath);
-        // The list is replaced by whatever ReadJsonFile returns. If that is null, the Count loop
-        // below throws.
+        // The list is replaced by whatever ReadJsonFile returns, an empty list when the file is
+        // missing.
         CropInventoryItemList = FileHelper.ReadJsonFile<CropInventoryItemDataScript>(filePath);
         for (int i = 0; i < CropInventoryItemList.Count; i++)
         {
@@ -634,8 +634,8 @@ public class GameInventoryManagerScript : MonoBehaviour
     {
         String filePath = Application.persistentDataPath + "/" + MachineInventoryDataFileName + ".json";
         Debug.Log(filePath);        
-        // The list is replaced by whatever ReadJsonFile returns. If that is null, the Count loop
-        // below throws.
+        // The list is replaced by whatever ReadJsonFile returns, an empty list when the file is
+        // missing.
         MachineInventoryItemList = FileHelper.ReadJsonFile<MachineInventoryItemDataScript>(filePath);
         for (int i = 0; i < MachineInventoryItemList.Count; i++)
         {
@@ -702,8 +702,8 @@ public class GameInventoryManagerScript : MonoBehaviour
     {
         String filePath = Application.persistentDataPath + "/" + CustomerInventoryDataFileName + ".json";
         Debug.Log(filePath);        
-        // The list is replaced by whatever ReadJsonFile returns. If that is null, the Count loop
-        // below throws.
+        // The list is replaced by whatever ReadJsonFile returns, an empty list when the file is
+        // missing.
         CustomerInventoryItemList = FileHelper.ReadJsonFile<CustomerInventoryItemDataScript>(filePath);
         for (int i = 0; i < CustomerInventoryItemList.Count; i++)
         {
@@ -776,8 +776,8 @@ public class GameInventoryManagerScript : MonoBehaviour
     {
         String filePath = Application.persistentDataPath + "/" + CustomerOffersDataFileName + ".json";
         Debug.Log(filePath);        
-        // The list is replaced by whatever ReadJsonFile returns. If that is null, the Count loop
-        // below throws.
+        // The list is replaced by whatever ReadJsonFile returns, an empty list when the file is
+        // missing.
         CustomerOffersList = FileHelper.ReadJsonFile<CustomerOffersDataScript>(filePath);
         for (int i = 0; i < CustomerOffersList.Count; i++)
         {
@@ -857,8 +857,8 @@ public class GameInventoryManagerScript : MonoBehaviour
     {
         String filePath = Application.persistentDataPath + "/" + PlaneOffersDataFileName + ".json";
         Debug.Log(filePath);        
-        // The list is replaced by whatever ReadJsonFile returns. If that is null, the Count loop
-        // below throws.
+        // The list is replaced by whatever ReadJsonFile returns, an empty list when the file is
+        // missing.
         PlaneOffersList = FileHelper.ReadJsonFile<PlaneOffersDataScript>(filePath);
         for (int i = 0; i < PlaneOffersList.Count; i++)
         {

@@ -74,9 +74,9 @@ public class HarvestTileScript : BaseTileScript
 				return;
 			}
 			// Remainder is zero at each equal slice of the growth time; e.g. 60 seconds over 4
-			// states gives a step every 15 seconds. Integer division by zero fails if the state
-			// list has fewer entries than the timer has seconds... and if it is empty.
-			GrowthTriggerInterval = CropGrowthTimer.CountDownSeconds % (CropGrowthTimer.CountSeconds/this.TileStateList.Count);
+			// states gives a step every 15 seconds. A growth time shorter than the state list
+			// steps every second.
+			GrowthTriggerInterval = CropGrowthTimer.CountDownSeconds % Mathf.Max(1, CropGrowthTimer.CountSeconds/this.TileStateList.Count);
 			Debug.Log(CropGrowthTimer.TimeText+" , "+GrowthTriggerInterval);
 			this.CropGrowthStatusLabel.GetComponent<UILabel>().text = CropGrowthTimer.TimeText;
 			if(GrowthTriggerInterval == 0.0f && UpdateGrowthTriggerInterval)
@@ -280,6 +280,11 @@ public class HarvestTileScript : BaseTileScript
 	}
 	private void OnDiamondSpeedUpClicked(GameObject buttonObject)
 	{
+		// The shared button can outlast the growth; only a growing crop is sped up.
+		if(this.HarvestState != HarvestTileState.HTS_OCCUPIED)
+		{
+			return;
+		}
 		// Speed-up costs as many diamonds as the player's level.
 		if(GameAppManagerInstance.GamePlayerManager.PlayerStats.Diamonds >= GameAppManagerInstance.GamePlayerManager.PlayerStats.Level)
 		{

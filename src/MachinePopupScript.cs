@@ -130,7 +130,9 @@ public class MachinePopupScript : BasePopupScript
 			CurrentProduct=buttonObject.GetComponent<MachineProductItemScript>();
 			CurrentProduct.PlaceButton.SetActive(true);
 			CurrentProduct.DescCloud.SetActive(true);
-			// Started by name so StopCoroutine with the same string can cancel it.
+			// Started by name so StopCoroutine with the same string can cancel it; a repeat tap
+			// cancels the pending hide and starts the two seconds again.
+			StopCoroutine("DelayOnProductSelection");
 			StartCoroutine("DelayOnProductSelection");
 		}
 		else if(CurrentProduct!=buttonObject.GetComponent<MachineProductItemScript>())

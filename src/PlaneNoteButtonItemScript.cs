@@ -14,6 +14,11 @@ public class PlaneNoteButtonItemScript : BaseItemScript
 	public GameObject TickIcon;
 
 	public bool IsCurrentlySelected;
+	/// <summary>
+	/// The plane offer this note shows: its place in the popup's note list.
+	/// </summary>
+	[HideInInspector]
+	public int PlaneOfferIndex;
 	
 	private List<PlaneOfferInfoDataScript> PlaneOffersList = new List<PlaneOfferInfoDataScript>();
 	private List<PlaneOrderItemScript> PlaneOrderItemList = new List<PlaneOrderItemScript>();
@@ -42,28 +47,26 @@ public class PlaneNoteButtonItemScript : BaseItemScript
 		CurrentNoteSprite.color = new Color(0.8f, 0.8f, 0.8f);
 		
 		PlaneOrderItemList = planeOrderItemList;
+		PlaneOffersList = GameAppManagerScript.Instance.GameInventoryManager.PlaneOffersList[PlaneOfferIndex].PlaneOffersInfoList;
 		
 		//Disable any and all unnecessary items since this is the first reset
 		for(int i = 0; i < PlaneOrderItemList.Count; i ++)
 		{
 			PlaneOrderItemList[i].gameObject.SetActive(false);
-			// PlaneOffersList is indexed with the same i, so it needs at least as many entries as
-			// planeOrderItemList.
-			var planeOrderListLength = GameAppManagerScript.Instance.GameInventoryManager.PlaneOffersList[i].PlaneOffersInfoList.Count;
+			// Order item i shows entry i of this note's offer.
+			var planeOrderListLength = PlaneOffersList.Count;
 			Debug.Log(planeOrderListLength);
 			//Reset and Assign the necessary component
-			for(int j = 0; j < planeOrderListLength; j ++)
+			if(i < planeOrderListLength)
 			{
-				// An order item is shown only when its offer list has at least one entry;
-				// otherwise it stays hidden from the step above.
+				// An order item is shown only when the offer has an entry for it; otherwise it
+				// stays hidden from the step above.
 				PlaneOrderItemList[i].gameObject.SetActive(true);
-				var storageIndex = GameAppManagerScript.Instance.GameInventoryManager.PlaneOffersList[i].
-					PlaneOffersInfoList[j].StorageBarnIndex;
+				var storageIndex = PlaneOffersList[i].StorageBarnIndex;
 				
 				PlaneOrderItemList[i].ItemName = GameAppManagerScript.Instance.GamePlayerManager.PlayerInventoryList[storageIndex].ItemName;
 				
-				PlaneOrderItemList[i].ItemAmount = GameAppManagerScript.Instance.GameInventoryManager.PlaneOffersList[i].
-					PlaneOffersInfoList[j].ItemAmount;
+				PlaneOrderItemList[i].ItemAmount = PlaneOffersList[i].ItemAmount;
 				
 				PlaneOrderItemList[i].ItemIcon.spriteName = GameAppManagerScript.Instance.GamePlayerManager.
 					PlayerInventoryList[storageIndex].ItemIcon.SpriteName;

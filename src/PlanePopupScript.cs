@@ -15,6 +15,7 @@ public class PlanePopupScript : BasePopupScript
 	{
 		for(int index=0; index<PlaneNoteButtonsList.Count; index++)
 		{
+			PlaneNoteButtonsList[index].PlaneOfferIndex = index;
 			PlaneNoteButtonsList[index].AssignValues();
 		}
 		// Selects the first note on open, so the list needs at least one entry.

@@ -132,6 +132,7 @@ public class PlaneTileScript : BaseTileScript {
 			IsPlaneInFlyMode = false;
 			TileStateIndex = 1;
 			this.GetComponent<UISprite>().spriteName = TileStateList[TileStateIndex].StateSprite.SpriteName;
+			this.GetComponent<UISprite>().SetDimensions(TileStateList[TileStateIndex].StateSprite.SpriteWidth, TileStateList[TileStateIndex].StateSprite.SpriteHeight);
 		}
 	}
 

@@ -8,6 +8,10 @@ public class TimeHelperScript {
 
 	private bool PauseTimer =false;
 
+	private float PausedTime;
+
+	private int AddedMinuteSeconds=0;
+
 	public bool TimerEnded=false;
 	
 	public int Seconds=0;
@@ -38,8 +42,9 @@ public class TimeHelperScript {
 		TimerEnded = false;
 
 		InitialTime = Time.time;
-		// Each call adds the minutes to CountSeconds again.
-		CountSeconds = CountSeconds + (CountMinutes*60);
+		// The minutes added by an earlier call are taken off first, so a restart keeps the length.
+		CountSeconds = CountSeconds - AddedMinuteSeconds + (CountMinutes*60);
+		AddedMinuteSeconds = CountMinutes*60;
 	}
 
 	public void InitializeTimer(int countSeconds)
@@ -54,21 +59,21 @@ public class TimeHelperScript {
 		
 		InitialTime = Time.time;
 		CountSeconds = CountSeconds + (CountMinutes*60);
+		AddedMinuteSeconds = CountMinutes*60;
 	}
 	
 	public bool UpdateTimer()
 	{
 		if (PauseTimer == false)
 		{
-			// Pausing never moves InitialTime, so time spent paused still counts down once
-			// resumed.
+			// StartTimer moves InitialTime on by the time spent paused, so a pause does not count.
 			float elapsedSeconds = Time.time - InitialTime;
 			// Truncates, e.g. CountSeconds 90 and 30.7 s elapsed give 60, shown as "01:00".
 			RestSeconds = CountSeconds-(int)elapsedSeconds;
 			Seconds = RestSeconds%60;
 			Minutes = RestSeconds/60;
-			// Throws DivideByZeroException when CountSeconds is zero.
-			CountDownSeconds = RestSeconds%CountSeconds;
+			// A timer of zero seconds has nothing to count down.
+			CountDownSeconds = CountSeconds == 0 ? 0 : RestSeconds%CountSeconds;
 			TimeText = string.Format ("{0:00}:{1:00}",Minutes,Seconds);
 			// Ends once RestSeconds reaches zero or below.
 			if(Seconds <=0 && Minutes <=0)
@@ -89,11 +94,16 @@ public class TimeHelperScript {
 
 	public void StartTimer()
 	{
+		// A fast-forwarded timer has ended and is not moved.
+		if(PauseTimer && !TimerEnded)
+			InitialTime += Time.time - PausedTime;
 		PauseTimer = false;
 	}
 
 	public void StopTimer()
 	{
+		if(!PauseTimer)
+			PausedTime = Time.time;
 		PauseTimer = true;
 	}
 

@@ -58,7 +58,8 @@ public class WheelOfFortunePopupScript : BasePopupScript {
 	/// </summary>
 	public void OnWheelStopAction(string iconSpriteName)
 	{
-		GameObject testings = null;
+		// The glow turns on every call while it is shown.
+		GameObject testings = WheelGlow.activeSelf ? WheelGlow.gameObject : null;
 		if (PerformWheelStopAction)
 		{
 			WheelGlow.SetActive(true);

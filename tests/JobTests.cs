@@ -72,6 +72,8 @@ public class JobTests
         Assert.Equal(2.0f, Find("WorldBase").transform.localScale.x);
         game.Do("pinch -100000");
         Assert.Equal(0.7f, App.CurrentZoomValue);
+        game.Do("pinch 100");
+        Assert.True(App.CurrentZoomValue > 0.7f);
     }
 
     [Fact]
@@ -144,6 +146,12 @@ public class JobTests
 
         game.Do("tap ContinueButton", "tap HarvestTile#18", "wait 0.5");
         Assert.True(App.IsCropInventoryTabOpen);
+
+        // The button still shown after the crop grew and was harvested takes nothing.
+        Stats.Diamonds = 5;
+        game.Do("wait 16", "tap HarvestTile#2", "wait 4", "tap HarvestTile#2", "tap DiamondSpeedUpButton");
+        Assert.Equal(5, Stats.Diamonds);
+        Assert.Equal(HarvestTileState.HTS_EMPTY, Plots()[1].HarvestState);
     }
 
     [Fact]
@@ -279,8 +287,10 @@ public class JobTests
         Assert.Equal(5f, Stats.Experience);
         Assert.Equal(7, Stock(0));
         Assert.False(IsShown("CustomerPopup"));
+        foreach (CustomerInventoryItemDataScript kind in App.GameInventoryManager.CustomerInventoryItemList) kind.CustomerSpriteList.Add(kind.CustomerIdleSprite);
         game.Do("wait 7.5");
         Assert.Equal(1600f, customer.transform.localPosition.x, 1);
+        Assert.Equal(5, customer.TileStateList.Count);
         game.Do("wait 1");
         Assert.True(customer.transform.localPosition.x < 1600f);
 
@@ -304,9 +314,14 @@ public class JobTests
         Assert.Equal(500, Stats.Coins);
         Assert.Equal(GameWorldItemState.MS_ACTIVE, State(15));
         Assert.Equal("vehicles_plane_2", Sprite("Plane"));
-        game.Do("tap Plane", "tap Note_2");
-        Assert.Equal("5", Text("Order_1/AmountLabel"));
+        game.Do("tap Plane");
         Assert.Equal("Wheat", Text("Order_1/SpeechCloud/Label"));
+        Assert.False(IsShown("Order_2"));
+        game.Do("tap Note_2");
+        Assert.Equal("3", Text("Order_1/AmountLabel"));
+        Assert.Equal("Milk", Text("Order_1/SpeechCloud/Label"));
+        Assert.Equal("Wheat", Text("Order_2/SpeechCloud/Label"));
+        Assert.False(IsShown("Order_3"));
         Assert.True(Find("Note_2").GetComponent<PlaneNoteButtonItemScript>().IsCurrentlySelected);
         game.Do("tap DiscardButton", "wait 2.5");
         Assert.Equal("Timer", Sprite("Note_2"));

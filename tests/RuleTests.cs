@@ -22,6 +22,19 @@ public class RuleTests
         Assert.Equal("00:00", timer.TimeText);
         timer.FastForwardTimer();
         Assert.Equal("Done!", timer.TimeText);
+
+        // A restart keeps the length, a pause does not count, a timer of no seconds ends.
+        TimeHelperScript paused = new TimeHelperScript(90);
+        paused.CountMinutes = 1;
+        paused.InitializeTimer();
+        paused.InitializeTimer();
+        paused.StopTimer();
+        Engine.Run(60f);
+        paused.StartTimer();
+        Engine.Run(10.5f);
+        Assert.True(paused.UpdateTimer());
+        Assert.Equal("02:20", paused.TimeText);
+        Assert.False(new TimeHelperScript().UpdateTimer());
     }
 
     [Fact]
@@ -60,6 +73,8 @@ public class RuleTests
         Assert.Equal(3, inventory.CropInventoryItemList.Count);
         inventory.ClearAppStorageMachineInventoryData();
         Assert.Equal("[]", File.ReadAllText(Path.Combine(game.SaveFolder, "MachineInventoryData.json")));
+        inventory.LoadAppStoragePlaneOffersData();
+        Assert.Empty(inventory.PlaneOffersList);
 
         Stats.Coins = 77;
         App.GamePlayerManager.SaveAppStoragePlayerStatsData();
