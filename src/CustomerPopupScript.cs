@@ -69,8 +69,8 @@ public class CustomerPopupScript : BasePopupScript {
         } else {
             NotEnoughItemAmountPopup.SetActive(false);
 
-            // Not enough diamonds opens popup prefab 6 under the tile's PopupParent.
-            NGUITools.AddChild(_customerTile.PopupParent, GameAppManagerInstance.GetPopupPrefab(6));
+            // Not enough diamonds opens the in-app popup under the tile's PopupParent.
+            NGUITools.AddChild(_customerTile.PopupParent, GameAppManagerInstance.GetPopupPrefab((int)PopupPrefabIndex.PPI_INAPP));
         }
     }
 } // end of class CustomerPopupScript

@@ -57,8 +57,8 @@ public class HarvestFieldScript : BaseTileScript
 		}
 		else if(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateType == GameWorldItemState.MS_UNLOCKED)
 		{
-			// Popup prefab 7 is the purchase popup this field passes itself to.
-			GameObject PurchasePopupInstance = NGUITools.AddChild(GameAppManagerInstance.PopupBase ,GameAppManagerInstance.GetPopupPrefab(7));
+			// The purchase popup is passed this field.
+			GameObject PurchasePopupInstance = NGUITools.AddChild(GameAppManagerInstance.PopupBase ,GameAppManagerInstance.GetPopupPrefab((int)PopupPrefabIndex.PPI_PURCHASE));
 			PurchasePopupInstance.GetComponent<BasePopupScript>().GetRespectiveObject(this.gameObject);
 			PurchasePopupInstance.GetComponent<PurchasePopupScript>().Initialize();
 		}

@@ -301,8 +301,7 @@ public class HarvestTileScript : BaseTileScript
 		}
 		else
 		{
-			// Popup prefab 9 is the message box.
-			GameObject MessageBoxPopupInstance = NGUITools.AddChild(GameAppManagerInstance.PopupBase ,GameAppManagerInstance.GetPopupPrefab(9));
+			GameObject MessageBoxPopupInstance = NGUITools.AddChild(GameAppManagerInstance.PopupBase ,GameAppManagerInstance.GetPopupPrefab((int)PopupPrefabIndex.PPI_MESSAGE));
 			MessageBoxPopupInstance.GetComponent<MessageBoxPopupScript>().MessageTitleLabel.text = "ooopppsss";
 			MessageBoxPopupInstance.GetComponent<MessageBoxPopupScript>().MessageContent.text = " Not enough diamonds to speed up crop growth ";
 		}

@@ -184,7 +184,7 @@ public class MachinePopupScript : BasePopupScript
 				Debug.Log("Available : "+AvailableItemsCount[i]+ " Required : "+RequiredItemsCount[i]);
 				if(AvailableItemsCount[i] < RequiredItemsCount[i])
 				{
-					GameObject MessageBoxPopupObjectInstance = NGUITools.AddChild(GameAppManagerInstance.PopupBase, GameAppManagerInstance.GetPopupPrefab(9));
+					GameObject MessageBoxPopupObjectInstance = NGUITools.AddChild(GameAppManagerInstance.PopupBase, GameAppManagerInstance.GetPopupPrefab((int)PopupPrefabIndex.PPI_MESSAGE));
 					
 					MessageBoxPopupObjectInstance.GetComponent<MessageBoxPopupScript>().MessageTitleLabel.text="ooopppsss";
 					MessageBoxPopupObjectInstance.GetComponent<MessageBoxPopupScript>().MessageContent.text =" Not enough items to produce the machine product ";
@@ -280,7 +280,7 @@ public class MachinePopupScript : BasePopupScript
 	{
 		GameAppManagerInstance.GameSoundManager.TapSound.PlayOneShot(GameAppManagerInstance.GameSoundManager.TapSound.clip);
 		MachineTileScript MachineTileScriptInstanceLocal = ThisGameObject.GetComponent<MachineTileScript>();
-		UpgradePopupObjectInstance = NGUITools.AddChild(this.transform.parent.gameObject, GameAppManagerInstance.GetPopupPrefab(8));
+		UpgradePopupObjectInstance = NGUITools.AddChild(this.transform.parent.gameObject, GameAppManagerInstance.GetPopupPrefab((int)PopupPrefabIndex.PPI_UPGRADE));
 		UpgradePopupObjectInstance.GetComponent<MachineUpgradePopupScript>().GetRespectiveObject(this.gameObject);
 		UpgradePopupObjectInstance.GetComponent<MachineUpgradePopupScript>().Initialize();
 		// The level-1 star is index 0, so level 0 lights no star.
@@ -363,7 +363,7 @@ public class MachinePopupScript : BasePopupScript
 		else
 		{
 			//No gems popup
-			NGUITools.AddChild(GameAppManagerInstance.PopupBase, GameAppManagerInstance.GetPopupPrefab(6));
+			NGUITools.AddChild(GameAppManagerInstance.PopupBase, GameAppManagerInstance.GetPopupPrefab((int)PopupPrefabIndex.PPI_INAPP));
 		}
 	}
 }

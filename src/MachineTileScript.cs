@@ -188,7 +188,7 @@ public class MachineTileScript : BaseTileScript {
 				DescriptionLabel.gameObject.GetComponent<TweenAlpha>().PlayForward();
 			}
 			else if(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateType == GameWorldItemState.MS_UNLOCKED) {
-				GameObject PurchasePopup = NGUITools.AddChild(PopupMenuParent, GameAppManagerInstance.GetPopupPrefab(7));
+				GameObject PurchasePopup = NGUITools.AddChild(PopupMenuParent, GameAppManagerInstance.GetPopupPrefab((int)PopupPrefabIndex.PPI_PURCHASE));
 				PurchasePopup.GetComponent<BasePopupScript>().GetRespectiveObject(this.gameObject);
 				PurchasePopup.GetComponent<PurchasePopupScript>().Initialize();
 			}

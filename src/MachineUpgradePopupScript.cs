@@ -59,7 +59,7 @@ public class MachineUpgradePopupScript : BasePopupScript
 			// If the diamonds fall short, this popup closes and the out-of-diamonds popup opens
 			// instead.
 			Destroy(this.gameObject);
-			NGUITools.AddChild(GameAppManagerInstance.PopupBase, GameAppManagerInstance.GetPopupPrefab(6));
+			NGUITools.AddChild(GameAppManagerInstance.PopupBase, GameAppManagerInstance.GetPopupPrefab((int)PopupPrefabIndex.PPI_INAPP));
 		}
 	}
 	

@@ -159,7 +159,7 @@ public class PlaneTileScript : BaseTileScript {
 				DescriptionLabel.gameObject.GetComponent<TweenAlpha>().PlayForward();
 			}
 			else if(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateType == GameWorldItemState.MS_UNLOCKED) {
-				GameObject PurchasePopup = NGUITools.AddChild(PopupMenuParent, GameAppManagerInstance.GetPopupPrefab(7));
+				GameObject PurchasePopup = NGUITools.AddChild(PopupMenuParent, GameAppManagerInstance.GetPopupPrefab((int)PopupPrefabIndex.PPI_PURCHASE));
 				PurchasePopup.GetComponent<BasePopupScript>().GetRespectiveObject(this.gameObject);
 				PurchasePopup.GetComponent<PurchasePopupScript>().Initialize();
 			}

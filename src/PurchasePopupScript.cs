@@ -54,7 +54,7 @@ public class PurchasePopupScript : BasePopupScript
 			}
 			else
 			{
-				GameObject MessageBoxPopupObjectInstance = NGUITools.AddChild(GameAppManagerInstance.PopupBase, GameAppManagerInstance.GetPopupPrefab(9));
+				GameObject MessageBoxPopupObjectInstance = NGUITools.AddChild(GameAppManagerInstance.PopupBase, GameAppManagerInstance.GetPopupPrefab((int)PopupPrefabIndex.PPI_MESSAGE));
 				
 				MessageBoxPopupObjectInstance.GetComponent<MessageBoxPopupScript>().MessageTitleLabel.text="ooopppsss";
 				MessageBoxPopupObjectInstance.GetComponent<MessageBoxPopupScript>().MessageContent.text =" Not enough coins to unlock machine "; 
@@ -79,7 +79,7 @@ public class PurchasePopupScript : BasePopupScript
 			}
 			else
 			{
-				GameObject MessageBoxPopupObjectInstance = NGUITools.AddChild(GameAppManagerInstance.PopupBase, GameAppManagerInstance.GetPopupPrefab(9));
+				GameObject MessageBoxPopupObjectInstance = NGUITools.AddChild(GameAppManagerInstance.PopupBase, GameAppManagerInstance.GetPopupPrefab((int)PopupPrefabIndex.PPI_MESSAGE));
 				
 				MessageBoxPopupObjectInstance.GetComponent<MessageBoxPopupScript>().MessageTitleLabel.text="ooopppsss";
 				MessageBoxPopupObjectInstance.GetComponent<MessageBoxPopupScript>().MessageContent.text =" Not enough coins to unlock harvest field "; 
@@ -108,7 +108,7 @@ public class PurchasePopupScript : BasePopupScript
 			}
 			else
 			{
-				GameObject MessageBoxPopupObjectInstance = NGUITools.AddChild(GameAppManagerInstance.PopupBase, GameAppManagerInstance.GetPopupPrefab(9));
+				GameObject MessageBoxPopupObjectInstance = NGUITools.AddChild(GameAppManagerInstance.PopupBase, GameAppManagerInstance.GetPopupPrefab((int)PopupPrefabIndex.PPI_MESSAGE));
 				
 				MessageBoxPopupObjectInstance.GetComponent<MessageBoxPopupScript>().MessageTitleLabel.text="ooopppsss";
 				MessageBoxPopupObjectInstance.GetComponent<MessageBoxPopupScript>().MessageContent.text =" Not enough coins to unlock plane "; 

@@ -25,7 +25,7 @@ public class WheelOfFortunePopupScript : BasePopupScript {
 	{
 		GameAppManagerInstance.GameSoundManager.TapSound.PlayOneShot(GameAppManagerInstance.GameSoundManager.TapSound.clip);
 		// The spin is charged here, before the wheel is dragged. The price is only deducted when
-		// the balance covers it; otherwise popup prefab 6 is opened instead.
+		// the balance covers it; otherwise the in-app popup is opened instead.
 		if (GameAppManagerInstance.GamePlayerManager.PlayerStats.Diamonds >= DiamondsRequiredForWheel)
 		{
 			// Re-arms the reward, restores the wheel sprite, re-enables the collider so it can be
@@ -48,7 +48,7 @@ public class WheelOfFortunePopupScript : BasePopupScript {
 		}
 		else
 		{
-			NGUITools.AddChild(GameAppManagerInstance.PopupBase, GameAppManagerInstance.GetPopupPrefab(6));
+			NGUITools.AddChild(GameAppManagerInstance.PopupBase, GameAppManagerInstance.GetPopupPrefab((int)PopupPrefabIndex.PPI_INAPP));
 		}
 	}
 
