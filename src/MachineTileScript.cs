@@ -221,7 +221,7 @@ public class MachineTileScript : BaseTileScript {
 			FlpButton.GetComponent<UISprite>().depth = 31;
 			// Green marks a free spot; OnTriggerEnter/Stay turn it red over another collider, and
 			// only green allows dropping.
-			this.GetComponent<UISprite>().color = new Color(0, 1, 0);
+			this.GetComponent<UISprite>().color = Color.green;
 			this.GetComponent<UISprite>().depth = 30;
 			CurrentState = MachineStates.MS_MOVE;
 			GameAppManagerInstance.IsMachineInDragMode = true;
@@ -261,7 +261,7 @@ public class MachineTileScript : BaseTileScript {
 			if(this.GetComponent<UISprite>().color == Color.green) {
 				GameObject FlpButton = this.transform.Find("FlipButton").gameObject;
 				FlpButton.SetActive(false);
-				this.GetComponent<UISprite>().color = new Color(1.0f, 1.0f, 1.0f);
+				this.GetComponent<UISprite>().color = Color.white;
 				CurrentState = MachineStates.MS_IDLE;
 				IsLongPressed = false;
 				// z is forced back to 0 after the drag.
@@ -404,21 +404,21 @@ public class MachineTileScript : BaseTileScript {
 		if(CurrentState == MachineStates.MS_MOVE) {
 			// Any overlap turns the tile red, blocking the drop until the trigger exit turns it
 			// green.
-			this.GetComponent<UISprite>().color = new Color(1,0,0);
+			this.GetComponent<UISprite>().color = Color.red;
 			CurrentState = MachineStates.MS_MOVE;
 		}
 	}
 
 	private void OnTriggerStay(Collider col) {
 		if(CurrentState == MachineStates.MS_MOVE) {
-			this.GetComponent<UISprite>().color = new Color(1,0,0);
+			this.GetComponent<UISprite>().color = Color.red;
 			CurrentState = MachineStates.MS_MOVE;
 		}
 	}
 
 	private void OnTriggerExit(Collider col) {
 		if(CurrentState == MachineStates.MS_MOVE) {
-			this.GetComponent<UISprite>().color = new Color(0,1,0);
+			this.GetComponent<UISprite>().color = Color.green;
 			CurrentState = MachineStates.MS_MOVE;
 		}
 	}

@@ -30,12 +30,12 @@ public class MachineUpgradeItemScript : BaseItemScript
 		if (GameAppManagerInstance.GamePlayerManager.
 			PlayerInventoryList[StorageInventoryIndex].ItemAmount < UpgradeItemAmountRequired)
 		{
-			UpgradeItemCostLabel.color = new Color(1, 0, 0);
+			UpgradeItemCostLabel.color = Color.red;
 			IsAvailable = false;
 		}
 		else
 		{
-			UpgradeItemCostLabel.color = new Color(0, 0, 0);
+			UpgradeItemCostLabel.color = Color.black;
 			IsAvailable = true;
 		}
 	}
@@ -60,7 +60,7 @@ public class MachineUpgradeItemScript : BaseItemScript
 			ConsumeDiamondButton.SetActive(false);
 			// Only diamonds are taken; the stored goods in PlayerInventoryList stay as they are.
 			GameAppManagerInstance.GamePlayerManager.PlayerStats.Diamonds -= DiamondsRequired;
-			UpgradeItemCostLabel.color = new Color(0, 0, 0);
+			UpgradeItemCostLabel.color = Color.black;
 			
 			// This runs after the deduction so the shown totals include it.
 			GameAppManagerInstance.UpdateGameStats();

@@ -45,7 +45,7 @@ public class PlanePopupScript : BasePopupScript
 		for(int index=0; index<PlaneNoteButtonsList.Count;index++)
 		{
 			PlaneNoteButtonsList[index].IsCurrentlySelected=false;
-			PlaneNoteButtonsList[index].CurrentNoteSprite.color= new Color(1,1,1);
+			PlaneNoteButtonsList[index].CurrentNoteSprite.color= Color.white;
 		}
 	
 		PlaneNoteButtonItemInstance.OnNoteSelected(PlaneOrderItemList);
