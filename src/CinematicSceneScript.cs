@@ -172,19 +172,19 @@ public class CinematicSceneScript : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(1.0f);
 
-		// Despite the variable name, this reuses item 3's position tween. It slides item 3 from
-		// wherever it is now to x -2000 over 4 seconds, with the easing switched from EaseIn to
-		// EaseOut. ResetToBeginning is needed so the new from value takes effect.
-		TweenPosition item04TweenPosition = Scene_03.transform.Find("4_Item03").gameObject.GetComponent<TweenPosition>();
-		item04TweenPosition.method = UITweener.Method.EaseOut;
-		item04TweenPosition.from = item04TweenPosition.gameObject.transform.localPosition;
-		item04TweenPosition.to = new Vector3(-2000, -192, 0);
-		item04TweenPosition.duration = 4.0f;
-		item04TweenPosition.ResetToBeginning();
+		// This reuses item 3's position tween. It slides item 3 from wherever it is now to x -2000
+		// over 4 seconds, with the easing switched from EaseIn to EaseOut. ResetToBeginning is
+		// needed so the new from value takes effect.
+		TweenPosition item03TweenPosition = Scene_03.transform.Find("4_Item03").gameObject.GetComponent<TweenPosition>();
+		item03TweenPosition.method = UITweener.Method.EaseOut;
+		item03TweenPosition.from = item03TweenPosition.gameObject.transform.localPosition;
+		item03TweenPosition.to = new Vector3(-2000, -192, 0);
+		item03TweenPosition.duration = 4.0f;
+		item03TweenPosition.ResetToBeginning();
 
 		GameObject item04Object = Scene_03.transform.Find("5_Item04").gameObject;
 		item04Object.SetActive(true);
-		item04TweenPosition.PlayForward();
+		item03TweenPosition.PlayForward();
 
 		// The panel starts fading 2 seconds into the 4-second slide and is switched off 1 second
 		// later, so the slide is cut off about three-quarters of the way through.
@@ -267,8 +267,8 @@ public class CinematicSceneScript : MonoBehaviour {
 	{
 		// Item 1b is shown only when scene 5's first animation finishes, then the 2-second hold
 		// before fading starts.
-		GameObject item01SepTweenColor = Scene_05.transform.Find("2_Item01b").gameObject;
-		item01SepTweenColor.SetActive(true);
+		GameObject item01SepObject = Scene_05.transform.Find("2_Item01b").gameObject;
+		item01SepObject.SetActive(true);
 		StartCoroutine("Scene05MoveToNextScene");
 	}
 
@@ -278,25 +278,25 @@ public class CinematicSceneScript : MonoBehaviour {
 
 		TweenColor backgroundTweenColor = Scene_05.transform.Find("1_Background").gameObject.GetComponent<TweenColor>();
 		TweenColor item01TweenColor = Scene_05.transform.Find("2_Item01a").gameObject.GetComponent<TweenColor>();
-		TweenColor item02TweenColor = Scene_05.transform.Find("2_Item01b").gameObject.GetComponent<TweenColor>();
-		TweenColor item03TweenColor = Scene_05.transform.Find("3_Item02").gameObject.GetComponent<TweenColor>();
-		TweenColor item04TweenColor = Scene_05.transform.Find("4_Item03").gameObject.GetComponent<TweenColor>();
-		TweenColor item05TweenColor = Scene_05.transform.Find("5_Item04").gameObject.GetComponent<TweenColor>();
-		TweenColor item06TweenColor = Scene_05.transform.Find("6_Item05").gameObject.GetComponent<TweenColor>();
-		TweenColor item07TweenColor = Scene_05.transform.Find("7_Item06a").gameObject.GetComponent<TweenColor>();
-		TweenColor item08TweenColor = Scene_05.transform.Find("7_Item06b").gameObject.GetComponent<TweenColor>();
+		TweenColor item01SepTweenColor = Scene_05.transform.Find("2_Item01b").gameObject.GetComponent<TweenColor>();
+		TweenColor item02TweenColor = Scene_05.transform.Find("3_Item02").gameObject.GetComponent<TweenColor>();
+		TweenColor item03TweenColor = Scene_05.transform.Find("4_Item03").gameObject.GetComponent<TweenColor>();
+		TweenColor item04TweenColor = Scene_05.transform.Find("5_Item04").gameObject.GetComponent<TweenColor>();
+		TweenColor item05TweenColor = Scene_05.transform.Find("6_Item05").gameObject.GetComponent<TweenColor>();
+		TweenColor item06TweenColor = Scene_05.transform.Find("7_Item06a").gameObject.GetComponent<TweenColor>();
+		TweenColor item06SepTweenColor = Scene_05.transform.Find("7_Item06b").gameObject.GetComponent<TweenColor>();
 
 		// The background, 1a and item 2 fade by reversing the tweens they played on entry. The
 		// rest, never played before, fade by playing forward.
 		backgroundTweenColor.PlayReverse();
 		item01TweenColor.PlayReverse();
-		item03TweenColor.PlayReverse();
-		item02TweenColor.PlayForward();
+		item02TweenColor.PlayReverse();
+		item01SepTweenColor.PlayForward();
+		item03TweenColor.PlayForward();
 		item04TweenColor.PlayForward();
 		item05TweenColor.PlayForward();
 		item06TweenColor.PlayForward();
-		item07TweenColor.PlayForward();
-		item08TweenColor.PlayForward();
+		item06SepTweenColor.PlayForward();
 		
 		yield return new WaitForSeconds(1.0f);
 

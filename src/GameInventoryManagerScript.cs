@@ -79,8 +79,7 @@ public class HarvestFieldInventoryItemDataScript
     /// </summary>
     public string PrintHarvestFieldInventoryItemData()
     {       
-        string returnString = string.Empty;
-        return returnString;
+        return string.Empty;
     }
 }
 /*-------------------------------------------------------------------------------------*/
@@ -378,8 +377,7 @@ public class PlaneOffersDataScript
     /// </summary>
     public string PrintPlaneOffersData()
     {
-        string returnString = string.Empty;
-        return returnString;
+        return string.Empty;
     }
 }
 /*-------------------------------------------------------------------------------------*/
@@ -829,9 +827,9 @@ public class GameInventoryManagerScript : MonoBehaviour
     {
         // The asset name must be set before this call. An empty or missing name makes
         // Resources.Load return null.
-        TextAsset PlaneOffersDataJsonText = (TextAsset)Resources.Load(PlaneOffersDataFileName, typeof(TextAsset));
+        TextAsset planeOffersDataJsonText = (TextAsset)Resources.Load(PlaneOffersDataFileName, typeof(TextAsset));
         PlaneOffersList = new List<PlaneOffersDataScript>(JsonReader.Deserialize<PlaneOffersDataScript[]>(
-            PlaneOffersDataJsonText.text));
+            planeOffersDataJsonText.text));
         for (int i = 0; i < PlaneOffersList.Count; i++)
         {
             PlaneOffersList[i].PrintPlaneOffersData();

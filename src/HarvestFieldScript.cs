@@ -1,6 +1,6 @@
 using UnityEngine;
 /// <summary>
-/// Field tile that goes from not available to unlocked to purchased to active; when active it hides
+/// Field tile that goes from locked to unlocked to purchased to active; when active it hides
 /// itself and lays out a 3x3 grid of plots.
 /// </summary>
 public class HarvestFieldScript : BaseTileScript
@@ -23,14 +23,14 @@ public class HarvestFieldScript : BaseTileScript
 			for(int i=0;i<3;i++)
 			{
 				GameObject HarvestTileInstance = NGUITools.AddChild(this.gameObject,HarvestTilePrefab);
-				UISprite TempHarvestHolder = HarvestTileInstance.GetComponent<UISprite>();
-				TempHarvestHolder.depth = SortOrder;
+				UISprite HarvestTileSprite = HarvestTileInstance.GetComponent<UISprite>();
+				HarvestTileSprite.depth = SortOrder;
 				SortOrder-=1;
 				HarvestTileInstance.GetComponent<UIDragScrollView>().scrollView = GameAppManagerInstance.GameWorldScrollView;
 				// Offsets by half the tile size in each axis, then converts to isometric; e.g.
 				// i=1, j=2 with a 100x60 tile gives cartesian (50, 60).
-				Vector2 TempVector = WorldHelper.CartesianToIsometricCoordinates(new Vector2((i*(TempHarvestHolder.width/2)),(j*(TempHarvestHolder.height/2))));
-				HarvestTileInstance.transform.localPosition = new Vector3(TempVector.x,TempVector.y,0);
+				Vector2 IsometricPosition = WorldHelper.CartesianToIsometricCoordinates(new Vector2((i*(HarvestTileSprite.width/2)),(j*(HarvestTileSprite.height/2))));
+				HarvestTileInstance.transform.localPosition = new Vector3(IsometricPosition.x,IsometricPosition.y,0);
 			}
 		}
 	}
@@ -47,7 +47,7 @@ public class HarvestFieldScript : BaseTileScript
 			DescriptionLabel.GetComponent<UILabel>().text = GameAppManagerInstance.GameInventoryManager.HarvestFieldInventoryItemList[this.HarvestFieldInventoryIndex].DescriptionText;
 			// The label is flipped with the field so its text reads the same way as the mirrored
 			// tile.
-			DescriptionLabel.transform.localScale = new Vector3((float)GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentDirection,1,1);
+			DescriptionLabel.transform.localScale = new Vector3(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentDirection,1,1);
 			DescriptionLabel.gameObject.SetActive(true);
 			DescriptionLabel.gameObject.GetComponent<TweenPosition>().ResetToBeginning();
 			DescriptionLabel.gameObject.GetComponent<TweenAlpha>().ResetToBeginning();
@@ -71,10 +71,8 @@ public class HarvestFieldScript : BaseTileScript
 		else if(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateType == GameWorldItemState.MS_ACTIVE)
 		{
 			// An active field stops taking clicks so they reach its plots.
-			BoxCollider TempBoxCollider = this.GetComponent<BoxCollider>();
-			UIButtonMessage TempButtonMessage = this.GetComponent<UIButtonMessage>();
-			TempBoxCollider.enabled = false;
-			TempButtonMessage.enabled = false;
+			this.GetComponent<BoxCollider>().enabled = false;
+			this.GetComponent<UIButtonMessage>().enabled = false;
 			return;
 		}
 	}
@@ -94,19 +92,19 @@ public class HarvestFieldScript : BaseTileScript
 			{
 				// Assigns both fields so the sprite lookup below uses the state-derived index.
 				this.TileStateIndex = stateIdx = 0;
-				transform.localScale = new Vector3((float)GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentDirection,1,1);
+				transform.localScale = new Vector3(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentDirection,1,1);
 			}
 			else if(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateType == GameWorldItemState.MS_UNLOCKED)
 			{
 				this.TileStateIndex = stateIdx = 1;
 				this.ExclamationMark.SetActive(true);
-				transform.localScale = new Vector3((float)GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentDirection,1,1);
+				transform.localScale = new Vector3(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentDirection,1,1);
 			}
 			else if(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateType == GameWorldItemState.MS_PURCHASED)
 			{
 				this.TileStateIndex = stateIdx = 2;
 				this.ExclamationMark.SetActive(false);
-				transform.localScale = new Vector3((float)GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentDirection,1,1);
+				transform.localScale = new Vector3(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentDirection,1,1);
 			}
 			else if(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateType == GameWorldItemState.MS_ACTIVE)
 			{
@@ -130,11 +128,11 @@ public class HarvestFieldScript : BaseTileScript
 		}
 		if(stateIdx < TileStateList.Count)
 		{
-			UISprite TempSprite = this.GetComponent<UISprite>();
-			TempSprite.atlas = GameAppManagerInstance.GetAtlas(TileStateList[stateIdx].StateSprite.SpriteAtlasIndex);
-			TempSprite.spriteName = TileStateList[stateIdx].StateSprite.SpriteName;
+			UISprite TileSprite = this.GetComponent<UISprite>();
+			TileSprite.atlas = GameAppManagerInstance.GetAtlas(TileStateList[stateIdx].StateSprite.SpriteAtlasIndex);
+			TileSprite.spriteName = TileStateList[stateIdx].StateSprite.SpriteName;
 			// Drawn 20 pixels smaller than the source sprite in each dimension.
-			TempSprite.SetDimensions(TileStateList[stateIdx].StateSprite.SpriteWidth-20,TileStateList[stateIdx].StateSprite.SpriteHeight-20);
+			TileSprite.SetDimensions(TileStateList[stateIdx].StateSprite.SpriteWidth-20,TileStateList[stateIdx].StateSprite.SpriteHeight-20);
 		}
 		else
 		{

@@ -101,9 +101,9 @@ public class HarvestTileScript : BaseTileScript
 		}
 		if(stateIdx < TileStateList.Count)
 		{
-			UISprite TempSprite = this.GetComponent<UISprite>();
-			TempSprite.spriteName = TileStateList[stateIdx].StateSprite.SpriteName;
-			TempSprite.SetDimensions(100,100);
+			UISprite TileSprite = this.GetComponent<UISprite>();
+			TileSprite.spriteName = TileStateList[stateIdx].StateSprite.SpriteName;
+			TileSprite.SetDimensions(100,100);
 		}
 		else
 		{
@@ -178,9 +178,9 @@ public class HarvestTileScript : BaseTileScript
 			this.TileStateIndex = 0;
 			// Back to the smaller empty-plot collider.
 			this.GetComponent<BoxCollider>().size = new Vector3(90,60,0);
-			UISprite HarestIcon = CropIcon.GetComponent<UISprite>();
-			HarestIcon.spriteName = CurrentCropItem.CropInventoryItemData.ItemIcon.SpriteName;
-			HarestIcon.SetDimensions(CurrentCropItem.CropInventoryItemData.ItemIcon.SpriteWidth,CurrentCropItem.CropInventoryItemData.ItemIcon.SpriteHeight);
+			UISprite HarvestIcon = CropIcon.GetComponent<UISprite>();
+			HarvestIcon.spriteName = CurrentCropItem.CropInventoryItemData.ItemIcon.SpriteName;
+			HarvestIcon.SetDimensions(CurrentCropItem.CropInventoryItemData.ItemIcon.SpriteWidth,CurrentCropItem.CropInventoryItemData.ItemIcon.SpriteHeight);
 			CropIcon.SetActive(true);
 			ExperienceIcon.SetActive(true);	
 			GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[CurrentCropItem.CropInventoryItemData.PlayerInventoryItemReferenceIndex].ItemAmount+= CurrentCropItem.CropInventoryItemData.HarvestAmount;
@@ -219,16 +219,16 @@ public class HarvestTileScript : BaseTileScript
 			if(GameAppManagerInstance.HarvestCount == GameAppManagerInstance.HarvestRandomPick)
 			{
 				UpgradeIcon.SetActive(true);
-				UISprite TempSprite = UpgradeIcon.GetComponent<UISprite>();
+				UISprite UpgradeIconSprite = UpgradeIcon.GetComponent<UISprite>();
 				// Picks inventory entries 21 to 24, so the inventory list must hold at least 25
 				// items.
-				int TempRandomPlayerItemHolder = Random.Range(21,25);
-				TempSprite.spriteName = GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[TempRandomPlayerItemHolder].ItemIcon.SpriteName;
-				TempSprite.depth = 42;
-				UILabel TempLabel = UpgradeIcon.transform.Find("Label").gameObject.GetComponent<UILabel>();
-			    TempLabel.depth = 43;
-				TempLabel.text = "+1";
-				GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[TempRandomPlayerItemHolder].ItemAmount ++;
+				int UpgradeItemIndex = Random.Range(21,25);
+				UpgradeIconSprite.spriteName = GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[UpgradeItemIndex].ItemIcon.SpriteName;
+				UpgradeIconSprite.depth = 42;
+				UILabel UpgradeIconLabel = UpgradeIcon.transform.Find("Label").gameObject.GetComponent<UILabel>();
+			    UpgradeIconLabel.depth = 43;
+				UpgradeIconLabel.text = "+1";
+				GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[UpgradeItemIndex].ItemAmount ++;
 				TweenPosition UpgradePosition = UpgradeIcon.GetComponent<TweenPosition>();
 				TweenAlpha UpgradeIconAlpha =  UpgradeIcon.GetComponent<TweenAlpha>();
 				UpgradeIconAlpha.ResetToBeginning();

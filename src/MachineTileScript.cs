@@ -141,9 +141,9 @@ public class MachineTileScript : BaseTileScript {
 
 		// An index equal to Count lands here and is only logged; the sprite is left unchanged.
 		if(stateIdx < TileStateList.Count) {
-			UISprite TilSpr = this.GetComponent<UISprite>();
-			TilSpr.spriteName = TileStateList[stateIdx].StateSprite.SpriteName;
-			TilSpr.SetDimensions(TileStateList[stateIdx].StateSprite.SpriteWidth, TileStateList[stateIdx].StateSprite.SpriteHeight);
+			UISprite TileSprite = this.GetComponent<UISprite>();
+			TileSprite.spriteName = TileStateList[stateIdx].StateSprite.SpriteName;
+			TileSprite.SetDimensions(TileStateList[stateIdx].StateSprite.SpriteWidth, TileStateList[stateIdx].StateSprite.SpriteHeight);
 		}
 		else {
 			Debug.Log("Invalid State Index");
@@ -156,16 +156,16 @@ public class MachineTileScript : BaseTileScript {
 			TileStateList.Add(GameAppManagerInstance.GameInventoryManager.MachineInventoryItemList[MachineInventoryItemIndex].MachineStateList[idx]);
 		}
 
-		UISprite TSprite = this.GetComponent<UISprite>();
-		TSprite.atlas = GameAppManagerInstance.GetAtlas(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateSprite.SpriteAtlasIndex);
-		TSprite.spriteName = GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateSprite.SpriteName;
-		TSprite.SetDimensions(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateSprite.SpriteWidth, GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateSprite.SpriteHeight);
+		UISprite TileSprite = this.GetComponent<UISprite>();
+		TileSprite.atlas = GameAppManagerInstance.GetAtlas(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateSprite.SpriteAtlasIndex);
+		TileSprite.spriteName = GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateSprite.SpriteName;
+		TileSprite.SetDimensions(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateSprite.SpriteWidth, GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateSprite.SpriteHeight);
 		TileStateIndex = GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.CurrentStateIndex;
 		this.transform.localPosition = new Vector3(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentPosition[0], GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentPosition[1], GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentPosition[2]);
 		// CurrentDirection goes into x scale, so a stored -1 restores a flipped machine.
 		this.transform.localScale = new Vector3(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentDirection, this.transform.localScale.y, this.transform.localScale.z);
 		// The name carries the world index, e.g. item 4 showing "mill" becomes "4_mill".
-		this.name = GameWorldItemIndex.ToString() + "_" + TSprite.spriteName;
+		this.name = GameWorldItemIndex.ToString() + "_" + TileSprite.spriteName;
 		PopupMenuPrefab = GameAppManagerInstance.GetPopupPrefab(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].PopupItemIndex);
 	}
 
@@ -216,9 +216,9 @@ public class MachineTileScript : BaseTileScript {
 
 	public void OnLongPress() {
 		if(GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentState.StateType == GameWorldItemState.MS_ACTIVE && !IsLongPressed && !GameAppManagerInstance.IsWorldDragging) {
-			GameObject FlpButton = this.transform.Find("FlipButton").gameObject;
-			FlpButton.SetActive(true);
-			FlpButton.GetComponent<UISprite>().depth = 31;
+			GameObject FlipButtonObject = this.transform.Find("FlipButton").gameObject;
+			FlipButtonObject.SetActive(true);
+			FlipButtonObject.GetComponent<UISprite>().depth = 31;
 			// Green marks a free spot; OnTriggerEnter/Stay turn it red over another collider, and
 			// only green allows dropping.
 			this.GetComponent<UISprite>().color = Color.green;
@@ -259,8 +259,8 @@ public class MachineTileScript : BaseTileScript {
 			// Drop is refused while the tile is red, so a flip tap on an overlapping spot changes
 			// facing but keeps move mode.
 			if(this.GetComponent<UISprite>().color == Color.green) {
-				GameObject FlpButton = this.transform.Find("FlipButton").gameObject;
-				FlpButton.SetActive(false);
+				GameObject FlipButtonObject = this.transform.Find("FlipButton").gameObject;
+				FlipButtonObject.SetActive(false);
 				this.GetComponent<UISprite>().color = Color.white;
 				CurrentState = MachineStates.MS_IDLE;
 				IsLongPressed = false;
@@ -288,7 +288,7 @@ public class MachineTileScript : BaseTileScript {
 			// Only the slots of the current upgrade level are walked;
 			// MachineManufactureSlotInfoList must hold at least that many entries.
 			int SlotCount = GameAppManagerInstance.GameInventoryManager.MachineInventoryItemList[MachineInventoryItemIndex].UpgradeLevelList[GameAppManagerInstance.GameWorldManager.GameWorldItemList[GameWorldItemIndex].CurrentPopupUpgradeLevel].SlotCount;
-			int TempIndex = 0;
+			int ReadySlotCount = 0;
 			for(int idx = 0; idx < SlotCount; idx++) {
 				if(MachineManufactureSlotInfoList[idx].IsSlotOccupied) {
 					// UpdateManufacture returning false ends that slot; the open popup's matching
@@ -312,12 +312,12 @@ public class MachineTileScript : BaseTileScript {
 				}
 				
 				if(MachineManufactureSlotInfoList[idx].IsProductReady) {
-					TempIndex++;
-					Debug.Log("Manufacture Has Stopped " + TempIndex.ToString() + " : " + ProductInSlotCount);
+					ReadySlotCount++;
+					Debug.Log("Manufacture Has Stopped " + ReadySlotCount.ToString() + " : " + ProductInSlotCount);
 
 					// The bounce stops once the ready count for this frame reaches
 					// ProductInSlotCount, e.g. 2 of 2 slots ready.
-					if(TempIndex == ProductInSlotCount) {
+					if(ReadySlotCount == ProductInSlotCount) {
 						// Stop Animation Here
 						OnStopProductionAnimation();
 						IsMachineInProductionPhase = false;
@@ -329,45 +329,45 @@ public class MachineTileScript : BaseTileScript {
 
 	public void OnStartProductionAnimation() {
 		if(!IsProductionAnimationPlaying) {
-			TweenHeight PosTween = this.GetComponent<TweenHeight>();
-			PosTween.method = UITweener.Method.BounceIn;
+			TweenHeight HeightTween = this.GetComponent<TweenHeight>();
+			HeightTween.method = UITweener.Method.BounceIn;
 			// Squashes the sprite by 20 px and back, ping-ponging over 1 s until stopped.
-			PosTween.from = this.GetComponent<UISprite>().height;
-			PosTween.to = this.GetComponent<UISprite>().height - 20;
-			PosTween.duration = 1.0f;
-			PosTween.style = UITweener.Style.PingPong;
-			PosTween.PlayForward();
+			HeightTween.from = this.GetComponent<UISprite>().height;
+			HeightTween.to = this.GetComponent<UISprite>().height - 20;
+			HeightTween.duration = 1.0f;
+			HeightTween.style = UITweener.Style.PingPong;
+			HeightTween.PlayForward();
 			IsProductionAnimationPlaying = true;
 		}
 	}
 
 	public void OnStopProductionAnimation() {
 		if(IsProductionAnimationPlaying) {
-			TweenHeight PosTween = this.GetComponent<TweenHeight>();
+			TweenHeight HeightTween = this.GetComponent<TweenHeight>();
 			// Reset before disabling so the sprite returns to its full height.
-			PosTween.ResetToBeginning();
-			PosTween.enabled = false;
+			HeightTween.ResetToBeginning();
+			HeightTween.enabled = false;
 			IsProductionAnimationPlaying = false;
 		}
 	}
 
 	public void OnStartBounceAnimation(float posYMax, int heightSubtract, bool playBoth) {
 		TweenPosition PosTween = this.GetComponent<TweenPosition>();
-		TweenHeight HghTween = this.GetComponent<TweenHeight>();
+		TweenHeight HeightTween = this.GetComponent<TweenHeight>();
 		PosTween.method = UITweener.Method.BounceIn;
 		// Lift starts from the current position, so the bounce follows wherever the tile was
 		// dropped.
 		PosTween.from = this.transform.localPosition;
 		PosTween.to = new Vector3(this.transform.localPosition.x, this.transform.localPosition.y + posYMax, this.transform.localPosition.z);
 		PosTween.duration = 0.4f;
-		HghTween.method = UITweener.Method.BounceIn;
-		HghTween.from = this.GetComponent<UISprite>().height;
-		HghTween.to = this.GetComponent<UISprite>().height - heightSubtract;
-		HghTween.style = UITweener.Style.Once;
-		HghTween.duration = 0.4f;
+		HeightTween.method = UITweener.Method.BounceIn;
+		HeightTween.from = this.GetComponent<UISprite>().height;
+		HeightTween.to = this.GetComponent<UISprite>().height - heightSubtract;
+		HeightTween.style = UITweener.Style.Once;
+		HeightTween.duration = 0.4f;
 		// On pickup only the lift plays; on drop the squash plays as well.
 		if(playBoth) {
-			HghTween.PlayForward();
+			HeightTween.PlayForward();
 			PosTween.PlayForward();
 		}
 		else {
@@ -378,8 +378,8 @@ public class MachineTileScript : BaseTileScript {
 	public void OnHalfBounceHeightAnimation() {
 		// While held, the tile stays up at the peak instead of reversing back down.
 		if(!IsLongPressed) {
-			TweenHeight PosTween = this.GetComponent<TweenHeight>();
-			PosTween.PlayReverse();
+			TweenHeight HeightTween = this.GetComponent<TweenHeight>();
+			HeightTween.PlayReverse();
 		}
 
 		// When the bounce ends during production, the production bounce takes over on the shared

@@ -74,9 +74,9 @@ public class PlaneTileScript : BaseTileScript {
 		}
 		
 		if(stateIdx < TileStateList.Count) {
-			UISprite TilSpr = this.GetComponent<UISprite>();
-			TilSpr.spriteName = TileStateList[stateIdx].StateSprite.SpriteName;
-			TilSpr.SetDimensions(TileStateList[stateIdx].StateSprite.SpriteWidth, TileStateList[stateIdx].StateSprite.SpriteHeight);
+			UISprite TileSprite = this.GetComponent<UISprite>();
+			TileSprite.spriteName = TileStateList[stateIdx].StateSprite.SpriteName;
+			TileSprite.SetDimensions(TileStateList[stateIdx].StateSprite.SpriteWidth, TileStateList[stateIdx].StateSprite.SpriteHeight);
 		}
 		else {
 			Debug.Log("Invalid State Index");

@@ -44,48 +44,48 @@ public class StoragePopupScript : BasePopupScript {
 			storageInventoryItem.AssignValues();
 		}
 		
-		int counter01 = 0;
+		int grid1Count = 0;
 		// Each start index equals the previous start plus the previous count: 9 = 0 + 9, 13 = 9 +
 		// 4, 21 = 13 + 8. Changing one grid's count means shifting every later start index.
-		int counter02 = 9;
-		while (counter01 < 4)
+		int grid1InventoryIndex = 9;
+		while (grid1Count < 4)
 		{
 			GameObject storageInventoryItemObject = NGUITools.AddChild(GridBaseList[1], StorageInventoryItemPrefab);
 			StorageInventoryItemScript storageInventoryItem = storageInventoryItemObject.GetComponent<StorageInventoryItemScript>();
-			storageInventoryItem.ItemName = GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[counter02].ItemName;
-			storageInventoryItem.ItemAmount = GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[counter02].ItemAmount.ToString();
-			storageInventoryItem.ItemIcon = GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[counter02].ItemIcon;
+			storageInventoryItem.ItemName = GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[grid1InventoryIndex].ItemName;
+			storageInventoryItem.ItemAmount = GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[grid1InventoryIndex].ItemAmount.ToString();
+			storageInventoryItem.ItemIcon = GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[grid1InventoryIndex].ItemIcon;
 			storageInventoryItem.AssignValues();
-			counter01++;
-			counter02++;
+			grid1Count++;
+			grid1InventoryIndex++;
 		}
 		
-		int counter03 = 0;
-		int counter04 = 13;
-		while (counter03 < 8)
+		int grid2Count = 0;
+		int grid2InventoryIndex = 13;
+		while (grid2Count < 8)
 		{
 			GameObject storageInventoryItemObject = NGUITools.AddChild(GridBaseList[2], StorageInventoryItemPrefab);
 			StorageInventoryItemScript storageInventoryItem = storageInventoryItemObject.GetComponent<StorageInventoryItemScript>();
-			storageInventoryItem.ItemName = GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[counter04].ItemName;
-			storageInventoryItem.ItemAmount = GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[counter04].ItemAmount.ToString();
-			storageInventoryItem.ItemIcon = GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[counter04].ItemIcon;
+			storageInventoryItem.ItemName = GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[grid2InventoryIndex].ItemName;
+			storageInventoryItem.ItemAmount = GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[grid2InventoryIndex].ItemAmount.ToString();
+			storageInventoryItem.ItemIcon = GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[grid2InventoryIndex].ItemIcon;
 			storageInventoryItem.AssignValues();
-			counter03++;
-			counter04++;
+			grid2Count++;
+			grid2InventoryIndex++;
 		}
 		
-		int counter05 = 0;
-		int counter06 = 21;
-		while (counter05 < 4)
+		int grid3Count = 0;
+		int grid3InventoryIndex = 21;
+		while (grid3Count < 4)
 		{
 			GameObject storageInventoryItemObject = NGUITools.AddChild(GridBaseList[3], StorageInventoryItemPrefab);
 			StorageInventoryItemScript storageInventoryItem = storageInventoryItemObject.GetComponent<StorageInventoryItemScript>();
-			storageInventoryItem.ItemName = GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[counter06].ItemName;
-			storageInventoryItem.ItemAmount = GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[counter06].ItemAmount.ToString();
-			storageInventoryItem.ItemIcon = GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[counter06].ItemIcon;
+			storageInventoryItem.ItemName = GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[grid3InventoryIndex].ItemName;
+			storageInventoryItem.ItemAmount = GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[grid3InventoryIndex].ItemAmount.ToString();
+			storageInventoryItem.ItemIcon = GameAppManagerInstance.GamePlayerManager.PlayerInventoryList[grid3InventoryIndex].ItemIcon;
 			storageInventoryItem.AssignValues();
-			counter05++;
-			counter06++;
+			grid3Count++;
+			grid3InventoryIndex++;
 		}
 	}
 }

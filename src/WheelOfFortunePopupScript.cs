@@ -59,15 +59,15 @@ public class WheelOfFortunePopupScript : BasePopupScript {
 	public void OnWheelStopAction(string iconSpriteName)
 	{
 		// The glow turns on every call while it is shown.
-		GameObject testings = WheelGlow.activeSelf ? WheelGlow.gameObject : null;
+		GameObject turningGlow = WheelGlow.activeSelf ? WheelGlow : null;
 		if (PerformWheelStopAction)
 		{
 			WheelGlow.SetActive(true);
 			ItemIcon.SetActive(true);
-			TweenScale ts = ItemIcon.GetComponent<TweenScale>();
+			TweenScale iconTweenScale = ItemIcon.GetComponent<TweenScale>();
 			UISprite iconSprite = ItemIcon.GetComponent<UISprite>();
 			iconSprite.spriteName = iconSpriteName;
-			testings = WheelGlow.gameObject;
+			turningGlow = WheelGlow;
 			WheelObject.GetComponent<UISprite>().spriteName = "WheelBlack";
 
 			// Only the first inventory entry whose icon sprite matches gets the 10 items. If no
@@ -86,15 +86,15 @@ public class WheelOfFortunePopupScript : BasePopupScript {
 			DiamondsRequiredForWheel += 2;
 			DiamondsRequiredLabel.text = DiamondsRequiredForWheel.ToString();
 
-			ts.duration = 1.0f;
-			ts.method = UITweener.Method.BounceIn;
-			ts.ResetToBeginning();
-			ts.PlayForward();
+			iconTweenScale.duration = 1.0f;
+			iconTweenScale.method = UITweener.Method.BounceIn;
+			iconTweenScale.ResetToBeginning();
+			iconTweenScale.PlayForward();
 			PerformWheelStopAction = false;
 		}
-		if (testings != null)
+		if (turningGlow != null)
 		{
-			testings.transform.Rotate(0f, 0f, 10.0f * Time.deltaTime);
+			turningGlow.transform.Rotate(0f, 0f, 10.0f * Time.deltaTime);
 		}
 	}
 
@@ -119,60 +119,60 @@ public class WheelOfFortunePopupScript : BasePopupScript {
 		// its z angular velocity after a drag has ended.
 		if (WheelObject.rigidbody.angularVelocity.z == 0.0f && IsWheelRotated)
 		{
-			if (WheelObjectTransform.transform.localEulerAngles.z >= -15.0f && WheelObjectTransform.transform.localEulerAngles.z < 15.0f)
+			if (WheelObjectTransform.localEulerAngles.z >= -15.0f && WheelObjectTransform.localEulerAngles.z < 15.0f)
 			{
 			}
 			
-			else if (WheelObjectTransform.transform.localEulerAngles.z >= 15.0f && WheelObjectTransform.transform.localEulerAngles.z < 45.0f)
+			else if (WheelObjectTransform.localEulerAngles.z >= 15.0f && WheelObjectTransform.localEulerAngles.z < 45.0f)
 			{
 				OnWheelStopAction("icon_gold");
 			}
 			
-			else if (WheelObjectTransform.transform.localEulerAngles.z >= 45.0f && WheelObjectTransform.transform.localEulerAngles.z < 75.0f)
+			else if (WheelObjectTransform.localEulerAngles.z >= 45.0f && WheelObjectTransform.localEulerAngles.z < 75.0f)
 			{
 				OnWheelStopAction("icon_upgradeitem_plank");
 			}
 			
-			else if (WheelObjectTransform.transform.localEulerAngles.z >= 75.0f && WheelObjectTransform.transform.localEulerAngles.z < 105.0f)
+			else if (WheelObjectTransform.localEulerAngles.z >= 75.0f && WheelObjectTransform.localEulerAngles.z < 105.0f)
 			{
 				OnWheelStopAction("icon_cake");
 			}
 			
-			else if (WheelObjectTransform.transform.localEulerAngles.z >= 105.0f && WheelObjectTransform.transform.localEulerAngles.z < 135.0f)
+			else if (WheelObjectTransform.localEulerAngles.z >= 105.0f && WheelObjectTransform.localEulerAngles.z < 135.0f)
 			{
 				OnWheelStopAction("icon_gold");
 			}
 			
-			else if (WheelObjectTransform.transform.localEulerAngles.z >= 135.0f && WheelObjectTransform.transform.localEulerAngles.z < 165.0f)
+			else if (WheelObjectTransform.localEulerAngles.z >= 135.0f && WheelObjectTransform.localEulerAngles.z < 165.0f)
 			{
 				OnWheelStopAction("icon_upgradeitem_nail");
 			}
 			
-			else if (WheelObjectTransform.transform.localEulerAngles.z >= 165.0f && WheelObjectTransform.transform.localEulerAngles.z < 195.0f)
+			else if (WheelObjectTransform.localEulerAngles.z >= 165.0f && WheelObjectTransform.localEulerAngles.z < 195.0f)
 			{
 			}
 			
-			else if (WheelObjectTransform.transform.localEulerAngles.z >= 195.0f && WheelObjectTransform.transform.localEulerAngles.z < 225.0f)
+			else if (WheelObjectTransform.localEulerAngles.z >= 195.0f && WheelObjectTransform.localEulerAngles.z < 225.0f)
 			{
 				OnWheelStopAction("icon_grain");
 			}
 			
-			else if (WheelObjectTransform.transform.localEulerAngles.z >= 225.0f && WheelObjectTransform.transform.localEulerAngles.z < 255.0f)
+			else if (WheelObjectTransform.localEulerAngles.z >= 225.0f && WheelObjectTransform.localEulerAngles.z < 255.0f)
 			{
 				OnWheelStopAction("icon_upgradeitem_bolt");
 			}
 			
-			else if (WheelObjectTransform.transform.localEulerAngles.z >= 255.0f && WheelObjectTransform.transform.localEulerAngles.z < 285.0f)
+			else if (WheelObjectTransform.localEulerAngles.z >= 255.0f && WheelObjectTransform.localEulerAngles.z < 285.0f)
 			{
 				OnWheelStopAction("icon_gold");
 			}
 			
-			else if (WheelObjectTransform.transform.localEulerAngles.z >= 285.0f && WheelObjectTransform.transform.localEulerAngles.z < 315.0f)
+			else if (WheelObjectTransform.localEulerAngles.z >= 285.0f && WheelObjectTransform.localEulerAngles.z < 315.0f)
 			{
 				OnWheelStopAction("icon_shroom");
 			}
 			
-			else if (WheelObjectTransform.transform.localEulerAngles.z >= 315.0f && WheelObjectTransform.transform.localEulerAngles.z < 345.0f)
+			else if (WheelObjectTransform.localEulerAngles.z >= 315.0f && WheelObjectTransform.localEulerAngles.z < 345.0f)
 			{
 				OnWheelStopAction("icon_diamonds");
 			}
