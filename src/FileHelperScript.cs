@@ -84,9 +84,7 @@ public class FileHelperScript
 	/// </param>
 	public List<T> ReadJsonFile<T>(string fileName)
 	{
-		string jsonString = string.Empty;
-		
-		jsonString = ReadStringFromFile(fileName);
+		string jsonString = ReadStringFromFile(fileName);
 		
 		if (jsonString == null)
 			jsonString = string.Empty;
@@ -109,9 +107,7 @@ public class FileHelperScript
 	/// </param>
 	public T ReadJsonFileSO<T>(string fileName)
 	{
-		string jsonString = string.Empty;
-		
-		jsonString = ReadStringFromFile(fileName);
+		string jsonString = ReadStringFromFile(fileName);
 		
 		if (jsonString == null)
 			jsonString = string.Empty;

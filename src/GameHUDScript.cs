@@ -122,7 +122,7 @@ public class GameHUDScript : MonoBehaviour
 		{
 			GameObject itemRef = NGUITools.AddChild(MachineInventoryGrid.gameObject, MachineShopInventoryItemPrefab);
 
-			itemRef.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate (GetComponent<GameHUDScript>(), "OnMachineItemClicked"));
+			itemRef.GetComponent<UIEventTrigger>().onClick.Add(new EventDelegate (this, "OnMachineItemClicked"));
 			itemRef.GetComponent<MachineInventoryItemScript>().AssignValues(GameAppManagerInstance.GameInventoryManager.MachineInventoryItemList[i]);
 
 			MachineInventoryItemList.Add(itemRef);
@@ -178,8 +178,7 @@ public class GameHUDScript : MonoBehaviour
 			selectedObj.GetComponent<UISprite>().SetDimensions(50, 50);
 			selectedObj.GetComponent<BoxCollider>().enabled = false;
 			NGUITools.MarkParentAsChanged(selectedObj);
-			GameObject temp = buttonObject.transform.Find("3_ItemImage").gameObject;
-			selectedObj.transform.localPosition = temp.transform.localPosition;
+			selectedObj.transform.localPosition = buttonObject.transform.Find("3_ItemImage").localPosition;
 			selectedObj.SetActive(false);
 			GameAppManagerInstance.IsWorldDragging = true;
 			Debug.Log("On Crop Item Released");

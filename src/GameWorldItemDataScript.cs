@@ -42,9 +42,7 @@ public class GameWorldItemDataScript {
 
     // print game world item data
     public string PrintGameWorldItemData() {
-        string _resultString = string.Empty;
-
-        return _resultString;
+        return string.Empty;
     }
 
 } // end of class GameWorldItemDataScript

@@ -22,8 +22,6 @@ public class GameWorldItemStateDataScript {
 
     // print game world item state data
     public string PrintGameWorldItemStateData() {
-        string _resultString = string.Empty;
-
-        return _resultString;
+        return string.Empty;
     }
 } // end of class GameWorldItemStateDataScript
