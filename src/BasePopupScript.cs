@@ -41,7 +41,7 @@ public class BasePopupScript : MonoBehaviour {
     public virtual void ExitPopup() {
     }
 
-    // function callback from GameInputManagerScript event, exiting popup
+    // function callback from the exit button's message, exiting popup
     void OnExitPopupClicked(GameObject buttonObject) {
         GameAppManagerInstance.GameSoundManager.TapSound.PlayOneShot(GameAppManagerInstance.GameSoundManager.TapSound.clip);
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CropInventoryItemScript : MonoBehaviour 
 {
-	// Class member declerations
+	// Class member declarations
 	public CropInventoryItemDataScript CropInventoryItemData;
 	
 	[HideInInspector] public bool Disabled;

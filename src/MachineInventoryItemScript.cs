@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class MachineInventoryItemScript : MonoBehaviour 
 {
-	// Class member declerations
+	// Class member declarations
 	public MachineInventoryItemDataScript MachineInventoryItemData;
 	
 	public UILabel ItemNameLabel;

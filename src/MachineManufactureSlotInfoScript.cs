@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class MachineManufactureSlotInfoScript 
 {
-	// Class member decleration
+	// Class member declaration
 	public bool IsTimeLabelActive;
 	public bool IsItemIconActive;
 	public bool IsFastForwardButtonActive;
